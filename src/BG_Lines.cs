@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BG_Lines : MonoBehaviour {
+
+	public BG_Blocks[] blocks;
+}

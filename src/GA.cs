@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GA : MonoBehaviour
+{
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

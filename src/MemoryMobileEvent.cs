@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MemoryMobileEvent : MonoBehaviour {
+
+	void Awake () {
+	
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MenuWelcome : MonoBehaviour {
+	public AudioClip welcome; 
+
+	void Awake(){
+		MenuAudioManager.EnqueueAudio(welcome, 0);
+	}
+}

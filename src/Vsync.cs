@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Vsync : MonoBehaviour {
+
+	void Awake () {
+        DontDestroyOnLoad(gameObject);
+	}
+	
+
+}
