@@ -69,5 +69,8 @@ public class WinningsTableScreen : IScreen
             overlayElements[1].Disable();
     }
 
+    public override void ReadName() {
+    }
+
 
 }

@@ -1,0 +1,5 @@
+public enum ColorState {
+	Normal,
+	Pressed,
+	Out
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Hunt : MonoBehaviour
+{
+    public void locationBeepChange(int level) { }
+}

@@ -1,0 +1,7 @@
+public enum OverlayType
+{
+    BACK,
+    INFO,
+    VISIBILITY,
+    SETTINGS
+}

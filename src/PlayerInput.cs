@@ -1,0 +1,5 @@
+public enum PlayerInput {
+	Null,
+	Pressed,
+	Up
+}

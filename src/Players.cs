@@ -1,0 +1,6 @@
+public enum Players {
+	One,
+	Two,
+	Three,
+	Four
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SM_GameManager : MonoBehaviour
+{
+    public void CheckHighScore() { }
+}

@@ -1,0 +1,8 @@
+public enum SOURCE_QUEUE
+{
+    VOICE,
+    SOUND_EFFECTS,
+    EFFECTS,
+    MENU,
+    COUNT
+}

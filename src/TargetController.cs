@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TargetController : MonoBehaviour
+{
+    public void ReverseDirection() { }
+    public void SetNewAction() { }
+}

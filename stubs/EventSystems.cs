@@ -1,0 +1,161 @@
+// Stand-in for UnityEngine.EventSystems (not Unity): the pointer interfaces, PointerEventData, and the
+// stand-in's pointer: like Unity's raycast it sends each event to one object, the one with the smallest
+// RectTransform holding the pointer (ties: the one created last) among active objects with a receiver.
+// Also OnMouseEnter/OnMouseExit for components that declare them, over their RectTransform.
+using System;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData
+    {
+        public Vector2 position;
+        public Vector2 pressPosition;
+        public bool dragging;
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+    internal static class PointerInput
+    {
+        internal enum Kind { Down, Move, Up }
+
+        /// <summary>Distance in pixels from the press after which a move is a drag.</summary>
+        const float DragThreshold = 5f;
+
+        static readonly List<(Kind kind, Vector2 pos)> queued = new List<(Kind, Vector2)>();
+        static readonly List<(Kind kind, Vector2 pos)> thisFrame = new List<(Kind, Vector2)>();
+        static readonly HashSet<Behaviour> hovered = new HashSet<Behaviour>();
+        static GameObject pressTarget;
+        static PointerEventData data;
+        static bool pressed, mouseKnown;
+
+        internal static void Reset()
+        {
+            queued.Clear(); thisFrame.Clear(); hovered.Clear();
+            pressTarget = null; data = null; pressed = mouseKnown = false;
+        }
+
+        internal static void Queue(Kind kind, float x, float y) { queued.Add((kind, new Vector2(x, y))); }
+
+        // Input state for the frame's Update: position, button held, down and up flags.
+        internal static void BeginFrame()
+        {
+            thisFrame.Clear();
+            thisFrame.AddRange(queued);
+            queued.Clear();
+            foreach (var (kind, pos) in thisFrame)
+            {
+                Input.mousePosition = pos;
+                mouseKnown = true;
+                if (kind == Kind.Down) { Input.mouseHeld = true; Input.mouseDown = true; }
+                if (kind == Kind.Up) { Input.mouseHeld = false; Input.mouseUp = true; }
+            }
+        }
+
+        internal static void Dispatch()
+        {
+            foreach (var (kind, pos) in thisFrame)
+            {
+                Input.mousePosition = pos;
+                switch (kind)
+                {
+                    case Kind.Down: Down(pos); break;
+                    case Kind.Move: Move(pos); break;
+                    case Kind.Up: Up(pos); break;
+                }
+            }
+            thisFrame.Clear();
+            Hover();
+        }
+
+        static void Down(Vector2 pos)
+        {
+            pressed = true;
+            data = new PointerEventData { position = pos, pressPosition = pos };
+            pressTarget = Top(pos);
+            Send<IPointerDownHandler>(pressTarget, h => h.OnPointerDown(data));
+        }
+
+        static void Move(Vector2 pos)
+        {
+            if (!pressed) return;
+            data.position = pos;
+            if (!data.dragging && (pos - data.pressPosition).magnitude > DragThreshold)
+            {
+                data.dragging = true;
+                Send<IBeginDragHandler>(pressTarget, h => h.OnBeginDrag(data));
+            }
+            if (data.dragging) Send<IDragHandler>(pressTarget, h => h.OnDrag(data));
+        }
+
+        static void Up(Vector2 pos)
+        {
+            if (!pressed) return;
+            if (pos != data.position) Move(pos);
+            pressed = false;
+            Send<IPointerUpHandler>(pressTarget, h => h.OnPointerUp(data));
+            if (data.dragging) Send<IEndDragHandler>(pressTarget, h => h.OnEndDrag(data));
+            var rt = pressTarget == null ? null : pressTarget.GetComponent<RectTransform>();
+            if (rt != null && rt.Contains(pos, out _)) Send<IPointerClickHandler>(pressTarget, h => h.OnPointerClick(data));
+            pressTarget = null;
+        }
+
+        static bool Receives(Component c)
+        {
+            if (!(c is Behaviour b) || !b.isActiveAndEnabled || !b.awoken) return false;
+            if (c is Button button) return button.onClick.Count > 0;
+            return c is IPointerClickHandler || c is IPointerDownHandler || c is IPointerUpHandler
+                || c is IBeginDragHandler || c is IDragHandler || c is IEndDragHandler;
+        }
+
+        static GameObject Top(Vector2 pos)
+        {
+            GameObject best = null;
+            float bestArea = float.MaxValue;
+            foreach (var go in Engine.LiveObjects())
+            {
+                if (!go.activeInHierarchy || !(go.transform is RectTransform rt) || !rt.Contains(pos, out float area)) continue;
+                if (!go.components.Exists(Receives)) continue;
+                if (area < bestArea || (area == bestArea && go.serial > best.serial)) { best = go; bestArea = area; }
+            }
+            return best;
+        }
+
+        static void Send<T>(GameObject target, Action<T> call) where T : class
+        {
+            if (target == null || !target.live || !target.activeInHierarchy) return;
+            foreach (var c in target.components.ToArray())
+            {
+                if (!(c is T handler) || !Receives(c)) continue;
+                try { call(handler); }
+                catch (Exception e) { Engine.Report(e, c.GetType().Name + "." + typeof(T).Name.Substring(1).Replace("Handler", "")); }
+            }
+        }
+
+        static void Hover()
+        {
+            if (!mouseKnown) return;
+            Vector2 pos = Input.mousePosition;
+            var over = new HashSet<Behaviour>();
+            foreach (var c in Engine.LiveComponents())
+            {
+                if (!(c is MonoBehaviour b) || !b.isActiveAndEnabled) continue;
+                var t = c.GetType();
+                if (!Engine.HasMethod(t, "OnMouseEnter") && !Engine.HasMethod(t, "OnMouseExit")) continue;
+                if (c.transform is RectTransform rt && rt.Contains(pos, out _)) over.Add(b);
+            }
+            foreach (var b in new List<Behaviour>(hovered))
+                if (!over.Contains(b)) { hovered.Remove(b); if (!b.destroyed) Engine.Call(b, "OnMouseExit"); }
+            foreach (var b in over)
+                if (hovered.Add(b)) Engine.Call(b, "OnMouseEnter");
+        }
+    }
+}

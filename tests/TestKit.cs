@@ -1,0 +1,54 @@
+// What every test starts from: the engine reset, a fresh data folder, the host's scenes, and the host's commands.
+using System;
+using System.IO;
+using System.Linq;
+using AudioGameHub.Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class TestKit
+{
+    /// <summary>Resets the engine with an empty data folder (a first run) unless one is given, and registers the host's scenes.</summary>
+    public static string Reset(string dataFolder = null)
+    {
+        Engine.Reset();
+        Engine.Output = null;
+        Application.persistentDataPath = dataFolder ?? NewDataFolder();
+        Scenes.RegisterAll();
+        return Application.persistentDataPath;
+    }
+
+    public static string NewDataFolder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "agh-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    /// <summary>Boots like the host (Logo first) on a data folder.</summary>
+    public static void Boot(string dataFolder)
+    {
+        Reset(dataFolder);
+        SceneManager.LoadScene("Logo");
+    }
+
+    /// <summary>Runs host commands, one a line.</summary>
+    public static void Type(params string[] commands)
+    {
+        foreach (string command in commands) HostCommands.Execute(command);
+    }
+
+    /// <summary>The printed lines since index `from` that contain `fragment`.</summary>
+    public static string[] Printed(string fragment, int from = 0)
+    {
+        return Engine.Log.Skip(from).Where(l => l.Contains(fragment)).ToArray();
+    }
+
+    public static void NoExceptions()
+    {
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
