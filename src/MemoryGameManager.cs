@@ -215,7 +215,7 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
                 idleTime = 0f;
             }
         }
-        if (loseTimer >= loseThreshold[level]) {
+        if (state != GameState.GameOver && loseTimer >= loseThreshold[level]) {
             loseTimer = 0;
             loseGame();
         }
