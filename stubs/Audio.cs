@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.AudioSource (not Unity): nothing is heard; Play prints one line and the source
-// "plays" for clip.length / |pitch| seconds of game time, which isPlaying, time, Pause and UnPause follow.
+// "plays" for clip.length / |pitch| seconds of game time (for ever when loop is set), which isPlaying, time,
+// Pause and UnPause follow.
 using System;
 
 namespace UnityEngine
@@ -9,6 +10,7 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float panStereo;
+        public bool loop;
         float pitchValue = 1f;
         bool playing, paused;
         double position;      // seconds into the clip at 'since'
@@ -24,7 +26,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return playing && !paused && clip != null && (pitchValue == 0 || Position < clip.length - 1e-4); }
+            get { return playing && !paused && clip != null && (loop || pitchValue == 0 || Position < clip.length - 1e-4); }
         }
 
         public float time
