@@ -116,6 +116,13 @@ namespace UnityEngine.EventSystems
                 || c is IBeginDragHandler || c is IDragHandler || c is IEndDragHandler;
         }
 
+        // A Button wired to listeners catches the pointer even while disabled, as its Image does in Unity:
+        // the event then goes nowhere instead of reaching what lies under it.
+        static bool Blocks(Component c)
+        {
+            return c is Button button && !button.destroyed && button.awoken && button.gameObject.activeInHierarchy && button.onClick.Count > 0;
+        }
+
         static GameObject Top(Vector2 pos)
         {
             GameObject best = null;
@@ -123,7 +130,7 @@ namespace UnityEngine.EventSystems
             foreach (var go in Engine.LiveObjects())
             {
                 if (!go.activeInHierarchy || !(go.transform is RectTransform rt) || !rt.Contains(pos, out float area)) continue;
-                if (!go.components.Exists(Receives)) continue;
+                if (!go.components.Exists(c => Receives(c) || Blocks(c))) continue;
                 if (area < bestArea || (area == bestArea && go.serial > best.serial)) { best = go; bestArea = area; }
             }
             return best;
