@@ -111,10 +111,11 @@ namespace UnityEngine
 
             foreach (var b in Behaviours()) EnsureStarted(b);
 
-            foreach (var b in Behaviours()) if (Runs(b)) { EnsureStarted(b); Call(b, "FixedUpdate"); }
+            // As in Unity, a behaviour enabled while the others update waits for the next frame's pass.
+            foreach (var b in Behaviours().FindAll(Runs)) if (Runs(b)) { EnsureStarted(b); Call(b, "FixedUpdate"); }
             RunCoroutines(Phase.Fixed);
 
-            foreach (var b in Behaviours()) if (Runs(b)) { EnsureStarted(b); Call(b, "Update"); }
+            foreach (var b in Behaviours().FindAll(Runs)) if (Runs(b)) { EnsureStarted(b); Call(b, "Update"); }
             RunCoroutines(Phase.Coroutines);
             RunInvokes();
 
