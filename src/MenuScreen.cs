@@ -122,10 +122,10 @@ public class MenuScreen : IScreen {
 		if (element.type == ELEMENT_TYPE.BOOL_SETTING) {
 			if (buttons[currentButtonIndex].GetComponent<Element>().itemToExecute == "Vibration") {
 				if (SettingsManager.settings.isVibrationOff) {
-					MenuAudioManager.EnqueueAudio(MenuAudioManager._instance.vibrationSound[1], pan);
+					MenuAudioManager.EnqueueAudio(MenuAudioManager._instance.vibrationSound[0], pan);
 				}
 				else {
-					MenuAudioManager.EnqueueAudio(MenuAudioManager._instance.vibrationSound[0], pan);
+					MenuAudioManager.EnqueueAudio(MenuAudioManager._instance.vibrationSound[1], pan);
 				}
 			}
 			else {
