@@ -109,6 +109,7 @@ public class Element : MonoBehaviour
 
             case ELEMENT_TYPE.CREDITS:
                 GlobalOverlay.EnableBackButton();
+                GlobalOverlay.DisableSettingsButton();
                 ScreenManager.LoadCredits();
                 break;
 
@@ -134,7 +135,7 @@ public class Element : MonoBehaviour
             case ELEMENT_TYPE.SETTINGS:
                 if (ScreenManager.Instance().inGame)
                     PauseManager.TogglePause();
-                else if (!SettingsManager.settings.isSettingsScreen)
+                else
                 {
                     SettingsManager.settings.isSettingsScreen = true;
                     ScreenManager.LoadScreen("SettingsMenu", true);

@@ -1,0 +1,291 @@
+// J3 J4 J5 J6 J12 J16: the menus of the Main scene and the Credits scene, driven through the host's commands.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests
+{
+    // Corners of the overlay on the 1280x720 screen (squares of 144 px).
+    const string BackCorner = "72 648";
+
+    /// <summary>Boots like the host on a data folder with saved settings and skips the logos into Main.</summary>
+    static string ToMain(string data = null, bool android = false)
+    {
+        data = data ?? TestKit.NewDataFolder();
+        if (!File.Exists(Path.Combine(data, SettingsManager.settingsFileName)))
+        {
+            TestKit.Reset(data);
+            SettingsManager.SaveSettings();
+        }
+        TestKit.Reset(data);
+        if (android) Application.platform = RuntimePlatform.Android;
+        SceneManager.LoadScene("Logo");
+        for (int i = 0; i < 5; i++) TestKit.Type("click 640 360");
+        TestKit.Type("wait 1");
+        Assert.Equal("Main", Engine.CurrentScene);
+        return data;
+    }
+
+    static void Keys(params string[] keys)
+    {
+        foreach (string key in keys) TestKit.Type("key " + key, "wait 1");
+    }
+
+    static void Right(int times)
+    {
+        for (int i = 0; i < times; i++) TestKit.Type("key RightArrow");
+        TestKit.Type("wait 1");
+    }
+
+    static int Mark() { return Engine.Log.Count; }
+
+    static void Heard(int from, params string[] clips)
+    {
+        foreach (string clip in clips) Assert.NotEmpty(TestKit.Printed("play " + clip + " ", from));
+    }
+
+    [Fact]
+    public void BrowsingMovesSpeaksOpensSubMenusAndComesBack()
+    {
+        ToMain();
+        Heard(0, "MainMenu_Welcome");
+
+        int at = Mark();
+        Keys("LeftArrow");
+        Heard(at, "Menu_Edge_Left");
+        TestKit.Type("swipe 400 360 900 360", "wait 1");
+        Heard(at, "Menu_Swipe", "Entry_SamuraiDojo");
+        at = Mark();
+        TestKit.Type("click 640 360", "wait 1");
+        Heard(at, "Entry_SamuraiDojo");
+        at = Mark();
+        TestKit.Type("swipe 900 360 400 360", "wait 1");
+        Heard(at, "Entry_Memory");
+
+        Right(3);
+        at = Mark();
+        Keys("Return");
+        Heard(at, "Screen_LabyrinthMenu");
+        at = Mark();
+        Keys("Escape");
+        Heard(at, "Overlay_Return", "Screen_MainMenu");
+        Assert.Equal(3, ScreenManager.GetScreen().GetButtonIndex());
+
+        at = Mark();
+        Keys("Space");
+        Heard(at, "Screen_LabyrinthMenu");
+        at = Mark();
+        TestKit.Type("dclick " + BackCorner, "wait 1");
+        Heard(at, "Screen_MainMenu");
+        at = Mark();
+        TestKit.Type("dclick 640 360", "wait 1");
+        Heard(at, "Screen_LabyrinthMenu");
+        at = Mark();
+        Keys("Backspace");
+        Heard(at, "Screen_MainMenu");
+
+        Right(10);
+        at = Mark();
+        TestKit.Type("dclick 640 360", "wait 2");
+        Heard(at, "Exit_App");
+        Assert.True(Engine.QuitRequested);
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void ADisabledCornerSwallowsItsClicks()
+    {
+        ToMain();
+        int at = Mark();
+        TestKit.Type("dclick " + BackCorner, "wait 1");
+
+        Assert.Empty(TestKit.Printed("Overlay_Return", at));
+        Assert.Empty(TestKit.Printed("Screen_MemoryMenu", at));
+    }
+
+    [Fact]
+    public void SettingsChangeTheVolumesAndComeBackAfterARestart()
+    {
+        string data = ToMain();
+        Right(6);
+        Keys("Return");
+        Assert.True(SettingsManager.settings.isSettingsScreen);
+
+        int at = Mark();
+        Keys("DownArrow");
+        Heard(at, "Number_9");
+        Keys("RightArrow");
+        at = Mark();
+        TestKit.Type("swipe 640 600 640 200", "wait 1");
+        Heard(at, "Settings_Effects_Down", "Number_9");
+        Right(4);
+        at = Mark();
+        Keys("DownArrow");
+        Heard(at, "Border_Off");
+        Keys("RightArrow", "DownArrow");
+        Keys("Escape");
+
+        Assert.False(SettingsManager.settings.isSettingsScreen);
+        AudioSource[] sources = GameObject.Find("AudioManager").GetComponents<AudioSource>();
+        Assert.Equal(0.9f, sources[(int)SOURCE_QUEUE.VOICE].volume, 3);
+        Assert.Equal(0.9f, sources[(int)SOURCE_QUEUE.SOUND_EFFECTS].volume, 3);
+
+        ToMain(data);
+        Assert.Equal(0.9f, SettingsManager.settings.getVolume(SettingsManager.VolumeType.VOICE), 3);
+        Assert.Equal(0.9f, SettingsManager.settings.getVolume(SettingsManager.VolumeType.SFX), 3);
+        Assert.False(SettingsManager.settings.borderSoundOn);
+        Assert.True(SettingsManager.settings.isVibrationOff);
+        Assert.Single(TestKit.Printed("play MainMenu_Welcome (MenuAudioManager) pan 0 pitch 1 vol 0.9"));
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void TheMenuTutorialRunsItsStates()
+    {
+        ToMain();
+        Right(7);
+        int at = Mark();
+        Keys("Return");
+        Heard(at, "MenuTutorial_Calibration");
+
+        TestKit.Type("wait 2", "dclick 640 360", "wait 2");
+        Heard(at, "MenuTutorial_Swipe_1", "MenuTutorial_Swipe_2", "MenuTutorial_Swipe_3");
+        Keys("RightArrow");
+        Heard(at, "MenuTutorial_Select");
+        TestKit.Type("click 640 360", "wait 1");
+        Heard(at, "MenuTutorial_Return");
+
+        at = Mark();
+        TestKit.Type("dclick " + BackCorner, "wait 1");
+        Heard(at, "Screen_MainMenu");
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void GameMenusSetTheStateAndLoadTheGame()
+    {
+        ToMain();
+        SaveLoadManager._instance.hasContinue[(int)GAMETYPE.MEMORY] = true;
+        Keys("Return", "Return");
+        Assert.Equal(SettingsManager.GameState.CONTINUE, SettingsManager.settings.state);
+        Assert.Single(TestKit.Printed("scene Memory"));
+
+        Keys("Escape");
+        TestKit.Type("wait 2");
+        Right(3);
+        Keys("Return");
+        Assert.Equal(SettingsManager.GameState.HIGH_SCORE, SettingsManager.settings.state);
+        Assert.Equal(2, TestKit.Printed("scene Memory").Length);
+
+        // The game ends its tutorial: StartNewGame starts it anew.
+        ScreenManager.BackFromTutorial();
+        TestKit.Type("wait 2");
+        Assert.NotEmpty(TestKit.Printed("play Screen_StartNewGame"));
+        Keys("Return");
+        Assert.Equal(SettingsManager.GameState.NEW_GAME_FROM_TUTORIAL, SettingsManager.settings.state);
+        Assert.Equal(3, TestKit.Printed("scene Memory").Length);
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void CalibrationIsLoadedAsAGameAndItsQuitReturnsToTheEntry()
+    {
+        ToMain();
+        Right(5);
+        Keys("Return");
+        Assert.Equal("Calibration", ScreenManager.Instance().currentGame);
+
+        // What CalibrationManager.Start and QuitTutorial do with the overlay.
+        GlobalOverlay.Instance().gameObject.SetActive(false);
+        GlobalOverlay.Instance().gameObject.SetActive(true);
+        int at = Mark();
+        ScreenManager.Back();
+        TestKit.Type("wait 2");
+        Assert.Equal("Main", Engine.CurrentScene);
+        Heard(at, "Screen_MainMenu");
+        Assert.Equal(5, ScreenManager.GetScreen().GetButtonIndex());
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void SamuraiMenusSetThePlayersAndLeaveFourPlayersToPhones()
+    {
+        ToMain();
+        Right(1);
+        Keys("Return");
+        Assert.NotEmpty(TestKit.Printed("play Screen_SDPlayersMenu_PC"));
+        Assert.Equal(2, ScreenManager.GetScreen().buttons.Length);
+        Keys("RightArrow", "Return");
+        Assert.Equal(2, SettingsManager.settings.numPlayer);
+        Assert.NotEmpty(TestKit.Printed("play Screen_SDMenu2_TwoPlayers"));
+        Keys("Return");
+        Assert.Equal(SettingsManager.GameState.NEW_GAME, SettingsManager.settings.state);
+        Assert.Single(TestKit.Printed("scene SamuraiDojo"));
+
+        ToMain(android: true);
+        Right(2);
+        Keys("Return");
+        Assert.NotEmpty(TestKit.Printed("play Screen_STPlayersMenu "));
+        Keys("RightArrow", "RightArrow", "Return");
+        Assert.Equal(4, SettingsManager.settings.numPlayer);
+        Assert.NotEmpty(TestKit.Printed("play Screen_STMenu2_FourPlayers"));
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void CreditsScrollStopWhileHeldAndGoBack()
+    {
+        ToMain();
+        Right(8);
+        Keys("Return");
+        Assert.Equal("Credits", Engine.CurrentScene);
+        RectTransform text = GameObject.Find("CreditsText").GetComponent<RectTransform>();
+        float y = text.anchoredPosition.y;
+        TestKit.Type("wait 2");
+        Assert.True(text.anchoredPosition.y > y);
+
+        Engine.MouseDown(640, 360);
+        TestKit.Type("wait 1");
+        y = text.anchoredPosition.y;
+        TestKit.Type("wait 3");
+        Assert.Equal(y, text.anchoredPosition.y);
+        Engine.MouseUp(640, 360);
+        TestKit.Type("wait 4");
+        Assert.True(text.anchoredPosition.y > y);
+
+        int at = Mark();
+        Keys("Escape");
+        TestKit.Type("wait 1");
+        Assert.Equal("Main", Engine.CurrentScene);
+        Heard(at, "Screen_MainMenu");
+        Assert.Equal(8, ScreenManager.GetScreen().GetButtonIndex());
+
+        Keys("Return");
+        at = Mark();
+        TestKit.Type("wait 131");
+        Assert.Equal("Main", Engine.CurrentScene);
+        Heard(at, "Screen_MainMenu");
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void DonationKeepsFourHundredOnAndroidAndAThousandElsewhere()
+    {
+        foreach (bool android in new[] { false, true })
+        {
+            ToMain(android: android);
+            Right(9);
+            Keys("Return");
+            GameObject[] buttons = ScreenManager.GetScreen().buttons;
+            Assert.Single(buttons);
+            Assert.Equal(android ? "$400" : "$1000", buttons[0].GetComponentInChildren<Text>().text);
+            int at = Mark();
+            TestKit.Type("wait 1", "click 640 360", "wait 1");
+            Heard(at, android ? "Entry_Donate400" : "Entry_Donate1000");
+        }
+        TestKit.NoExceptions();
+    }
+}
