@@ -91,7 +91,7 @@ public class SaveLoadManager : MonoBehaviour {
 			}
 			scoreString += gname;
 			scoreString += sep;
-			scoreString += (string)_instance.scores[i].ToString();
+			scoreString += _instance.scores[i] == null ? "0" : _instance.scores[i].ToString();
 			scoreString += startFlag;
 		}
 			

@@ -1,0 +1,38 @@
+// J7 pause and the overlay in a game: the GlobalOverlay and ScreenManager of Main over the Memory scene.
+using UnityEngine;
+using Xunit;
+
+public class PauseTests
+{
+    [Fact]
+    public void SettingsPausesTheGameBackResumesAndRepeatsInfoSpeaksAndVisibilityCancelsTheBonus()
+    {
+        MemoryTests.ToMain();
+        MemoryGameManager game = MemoryTests.NewGame();
+        Assert.True(VisibleBonusManager.VisibleBonusFlag[6]);
+
+        int at = Engine.Log.Count;
+        TestKit.Type("dclick 1208 72", "wait 2");   // the settings corner, lower right
+        Assert.True(PauseManager._instance.isPaused);
+        Assert.NotEmpty(TestKit.Printed("play Screen_SettingsMenu", at));
+        Assert.Equal(Color.black, PauseManager._instance.blackImage.color);
+        MemoryTests.Open(game.boxManagers[0].boxes[0]);   // the game is paused: the box does not open
+        Assert.Empty(TestKit.Printed("play household_door_open", at));
+
+        at = Engine.Log.Count;
+        TestKit.Type("key Escape", "wait 2");
+        Assert.False(PauseManager._instance.isPaused);
+        Assert.NotEmpty(TestKit.Printed("play Memory_Hurry_Up (NumberReader)", at));   // RepeatInstruction while playing
+        MemoryTests.Open(game.boxManagers[0].boxes[0]);
+        Assert.NotEmpty(TestKit.Printed("play household_door_open", at));
+
+        at = Engine.Log.Count;
+        TestKit.Type("key I", "wait 1");
+        Assert.NotEmpty(TestKit.Printed("play Memory_Info_EN", at));
+
+        TestKit.Type("key V", "wait 1");
+        Assert.True(SettingsManager.settings.visible);
+        Assert.False(VisibleBonusManager.VisibleBonusFlag[6]);
+        TestKit.NoExceptions();
+    }
+}

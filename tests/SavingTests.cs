@@ -1,0 +1,48 @@
+// J11 saving: SaveLoadManager (built by Logo) writes scores, flags and progress, a new run reads them back,
+// and U in a menu posts the scores, encrypted and escaped, through Application.OpenURL.
+using System.Linq;
+using System.Net;
+using UnityEngine;
+using Xunit;
+
+public class SavingTests
+{
+    /// <summary>Presses U in the menu and returns the posted scores, decrypted.</summary>
+    static string PostedScores()
+    {
+        int at = Engine.Log.Count;
+        TestKit.Type("key U");
+        string url = TestKit.Printed("url ", at).Single();
+        string prefix = "url http://www.scoreboard.example/highscores/savehighscore/?scores=";
+        Assert.Contains(prefix, url);
+        string escaped = url.Substring(url.IndexOf(prefix) + prefix.Length);
+        return Cryptography.AES.Decrypt(WebUtility.UrlDecode(escaped), "YOUR_ENCRYPTION_KEY");
+    }
+
+    [Fact]
+    public void ANewRunReadsBackScoresFlagsAndProgressAndUPostsTheScores()
+    {
+        string data = MemoryTests.ToMain();
+        Assert.StartsWith("SLOT MACHINE:0,ARCHERY:0,HUNT:0,SAMURAI TOURNAMENT:0,", PostedScores());   // nothing saved yet
+
+        SaveLoadManager save = SaveLoadManager._instance;
+        save.hasContinue[(int)GAMETYPE.MEMORY] = true;
+        save.skippable[(int)SaveLoadManager.Games.MEMORY] = true;
+        VisibleBonusManager.ResetBonus(SaveLoadManager.Games.MEMORY);
+        save.Memory_level = 2;
+        save.Memory_numTries = 7;
+        save.Memory_totalTime = 41.5f;
+        save.Memory_totalScore = 900;
+        SaveLoadManager.SaveGame(SaveLoadManager.Games.MEMORY, new HighScore(new long[] { 1234 }, new float[] { 80.25f }));
+
+        MemoryTests.ToMain(data);
+        save = SaveLoadManager._instance;
+        Assert.True(save.hasContinue[6] && save.skippable[6] && VisibleBonusManager.VisibleBonusFlag[6]);
+        Assert.False(save.hasContinue[5] || save.skippable[5] || save.visibleBonusFlag[5]);
+        Assert.Equal((2, 7, 41.5f, 900), (save.Memory_level, save.Memory_numTries, save.Memory_totalTime, save.Memory_totalScore));
+        HighScore memory = SaveLoadManager.LoadScore(SaveLoadManager.Games.MEMORY);
+        Assert.Equal((1234L, 80.25f), (memory.gameScores[0], memory.timers[0]));
+        Assert.Contains(",LABYRINTH:0,MEMORY:1234,BLOCKS:0,Upload date: ", PostedScores());
+        TestKit.NoExceptions();
+    }
+}
