@@ -15,7 +15,6 @@ namespace AudioGameHub.Host
             GameObject managerObject = Make("MemoryGameManager", null, "GameManager");
             MemoryGameManager manager = managerObject.AddComponent<MemoryGameManager>();
             managerObject.AddComponent<TutorialSkip>();
-            managerObject.AddComponent<SettingsRepeatInstruction>();
 
             manager.knockSource = Make("KnockSource", managerObject).AddComponent<AudioSource>();
             manager.boxSounds = new[] { Make("BoxSound0", managerObject).AddComponent<AudioSource>(), Make("BoxSound1", managerObject).AddComponent<AudioSource>() };
