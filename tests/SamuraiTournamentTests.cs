@@ -1,0 +1,82 @@
+// J10 Samurai Tournament: ST_GameManager and ISamurai as the host's SamuraiTournament scene wires them, opened
+// from the menus as a menu entry opens it (helpers in SamuraiDojoTests.cs).
+using UnityEngine;
+using Xunit;
+
+public class SamuraiTournamentTests
+{
+    [Fact]
+    public void OnePlayerSkipsTheTutorialWinsARoundToAPointLosesOneByPressingTooEarlyThenEscapes()
+    {
+        ST_GameManager game = SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.NEW_GAME, 1);
+        Assert.Equal(ST_State.Tutorial, game.state);
+        SamuraiKit.Clicks(5);
+        Assert.True(SamuraiKit.Said("Skip"));
+        Assert.Equal(ST_State.StartChallenge, game.state);
+        SamuraiKit.RunUntil(() => SamuraiKit.Said("Opponent_1"));
+
+        TestKit.Type("hold 640 360 1.2");
+        SamuraiKit.RunUntil(() => game.state == ST_State.DuelTime);
+        Assert.True(SamuraiKit.Said("Gong_") && SamuraiKit.Said("Clap"));
+        TestKit.Type("click 640 360");
+        Assert.True(SamuraiKit.Said("You_Won"));
+        Assert.Equal("1", game.playerLR.text);
+
+        SamuraiKit.RunUntil(() => game.state == ST_State.DuelTimeEarly);
+        TestKit.Type("click 640 360");
+        SamuraiKit.RunUntil(() => SamuraiKit.Said("Your_Opponent_Gets_Point"));
+        Assert.Equal("1", game.playerUL.text);
+        Assert.True(SaveLoadManager._instance.hasContinue[3]);
+
+        TestKit.Type("key Escape", "wait 3");
+        Assert.Equal("Main", Engine.CurrentScene);
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void ContinueResumesTheRoundAndTheOpponentsThirdPointLosesTheTournamentKeepingTheHighScore()
+    {
+        ST_GameManager game = SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.CONTINUE, 1, save => {
+            save.ST_Level = 1;
+            save.ST_Round = 3;
+            save.ST_MyScore = 1;
+            save.ST_OpponentScore = 2;
+            save.ST_CurrentScore = 50;
+            save.hasContinue[3] = true;
+        });
+        SamuraiKit.RunUntil(() => game.state == ST_State.DuelTimeEarly);
+        Assert.Equal("2", game.playerUL.text);
+        Assert.True(SamuraiKit.Said("Numbers_4"));
+
+        TestKit.Type("click 640 360");
+        SamuraiKit.RunUntil(() => SamuraiKit.Said("NewHighScore"));
+
+        Assert.True(SamuraiKit.Said("Lost_Tournament"));
+        Assert.Equal(50, SaveLoadManager.LoadScore(SaveLoadManager.Games.SAMURAI_TOURNAMENT).gameScores[0]);
+        Assert.False(SaveLoadManager._instance.hasContinue[3]);
+        SamuraiKit.RunUntil(() => Engine.CurrentScene == "Main", 20);
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void FourPlayersPressingTooEarlyGoOutAndTheLastOneWins()
+    {
+        ST_GameManager game = SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.NEW_GAME, 4);
+        SamuraiKit.RunUntil(() => game.state == ST_State.StartChallenge);
+        TestKit.Type("hold 300 500 1.2");
+        foreach (string key in new[] { "Q", "Q", "P", "P", "Z", "Z" })
+        {
+            SamuraiKit.RunUntil(() => game.state == ST_State.DuelTimeEarly);
+            TestKit.Type("key " + key);
+        }
+        Assert.Equal("OUT", game.playerUL.text);
+        Assert.False(game.fourPlayerClickArea[0].activeSelf);
+
+        SamuraiKit.RunUntil(() => SamuraiKit.Said("Wins"));
+        int wins = Engine.Log.FindIndex(l => l.Contains("play Wins "));
+        Assert.Contains("play LowerRight ", Engine.Log[wins - 1]);
+        Assert.Equal(ST_State.GameOver, game.state);
+        SamuraiKit.RunUntil(() => Engine.CurrentScene == "Main", 20);
+        TestKit.NoExceptions();
+    }
+}
