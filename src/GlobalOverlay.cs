@@ -24,5 +24,17 @@ public class GlobalOverlay : MonoBehaviour
     public static void DisableSettingsButton() { }
     public bool IsOverOverlay() { return false; }
     protected virtual void DetectMouseEdgeCollision() { }
+
+    // A click on an overlay corner (OverlayNum); a second one within doubleClickThreshold is a double click.
+    public void OnClick(int whichOverlay)
+    {
+        if (hasClicked[whichOverlay])
+            OnDoubleClick(whichOverlay);
+        else
+        {
+            hasClicked[whichOverlay] = true;
+            clickTimer[whichOverlay] = 0;
+        }
+    }
     public virtual void OnDoubleClick(int whichOverlay) { }
 }

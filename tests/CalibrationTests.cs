@@ -1,0 +1,122 @@
+// J2 calibration tutorial and J17 (TutorialSounds, NumberReader): the Calibration scene as the host builds it.
+using System;
+using System.Linq;
+using System.Reflection;
+using AudioGameHub.Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class CalibrationTests
+{
+    /// <summary>Each fragment is printed after the one before it (from the log index `from`).</summary>
+    static void InOrder(int from, params string[] fragments)
+    {
+        int at = from;
+        foreach (string fragment in fragments)
+        {
+            int found = Engine.Log.FindIndex(at, l => l.Contains(fragment));
+            Assert.True(found >= 0, fragment + " missing after line " + at + ":\n" + string.Join("\n", Engine.Log.Skip(from)));
+            at = found + 1;
+        }
+    }
+
+    static string ClickOn(string name)
+    {
+        Vector2 p = GameObject.Find(name).GetComponent<RectTransform>().anchoredPosition;
+        return "click " + (Screen.width / 2 + p.x) + " " + (Screen.height / 2 + p.y);
+    }
+
+    [Fact]
+    public void FirstRunWalksFromLogoThroughEveryStepToMain()
+    {
+        TestKit.Boot(TestKit.NewDataFolder());
+        TestKit.Type("wait 16.2");
+        Assert.Equal("Calibration", Engine.CurrentScene);
+        int from = Engine.Log.Count;
+
+        TestKit.Type(ClickOn("BlindChecker"), "wait 8", "dclick 640 360", "wait 5", "key LeftArrow", "wait 3",
+            "dclick 640 360", "wait 3", "dclick 72 648", "wait 6");
+
+        InOrder(from, "analytics event Sight Check/Sighted", "text Thanks: Thanks!",
+            "play DoubleClick", "play Tutorial_Introduction", "play Tutorial_Step_1_Selecting_Options", "play Tutorial_Swiping_Instructions_PC",
+            "play Button_Move", "play SwipeLeft", "play Tutorial_Well_Done", "play Tutorial_Activating_Instructions_PC", "play Tutorial_Calibration_1b",
+            "play DoubleClick", "play Tutorial_Well_Done_All_Menu_Buttons_PC", "play Tutorial_Return_Button_Instructions_a_PC", "play Tutorial_Return_Button_Instructions_b",
+            "play Overlay_Click_Return", "play Tutorial_Well_Done", "play Tutorial_Step_3_Other_Buttons",
+            "play Tutorial_Other_Buttons_a_PC", "play Tutorial_Other_Buttons_b_PC", "play Tutorial_Other_Buttons_c_PC", "scene Main");
+        Assert.Contains(Engine.Log, l => l.Contains("play Tutorial_Calibration_1a_PC"));
+        Assert.True(SettingsManager.settings.isSighted);
+        Assert.Empty(TestKit.Printed("Not Sighted"));
+        TestKit.NoExceptions();
+
+        // The settings were saved: the next start goes to Main.
+        SettingsManager.LoadSettings();
+        Assert.False(SettingsManager.settings.firstTimePlaying);
+        Assert.True(SettingsManager.settings.isSighted);
+    }
+
+    [Fact]
+    public void UnclickedSightCheckIdleRepeatAndWrongCornerHint()
+    {
+        TestKit.Boot(TestKit.NewDataFolder());
+        TestKit.Type("wait 22");
+        Assert.Single(TestKit.Printed("analytics event Sight Check/Not Sighted"));
+        Assert.False(SettingsManager.settings.isSighted);
+
+        // The calibration step starts 8 s after the scene; 25 s without input repeat its instruction.
+        int from = Engine.Log.Count;
+        TestKit.Type("wait 28");
+        InOrder(from, "play Tutorial_Calibration_2_PC");
+
+        from = Engine.Log.Count;
+        TestKit.Type("key Space", "wait 5", "key RightArrow", "wait 3", "key Space", "wait 3", "dclick 1208 648", "wait 1");
+        InOrder(from, "play Tutorial_Swiping_Instructions_PC", "play SwipeRight", "play Tutorial_Activating_Instructions_PC",
+            "play Tutorial_Return_Button_Instructions_b", "play Tutorial_Corner_hint_UR");
+        Assert.Empty(TestKit.Printed("Overlay_Click_Return"));
+        Assert.Empty(TestKit.Printed("scene Main"));
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void LaterRunFiveQuickTapsSkipIt()
+    {
+        string data = TestKit.NewDataFolder();
+        TestKit.Reset(data);
+        SettingsManager.SaveSettings();
+        TestKit.Boot(data);
+        TestKit.Type("wait 20");
+        SceneManager.LoadScene("Calibration");
+        TestKit.Type("wait 1");
+        int from = Engine.Log.Count;
+
+        TestKit.Type("click 640 360", "click 640 360", "click 640 360", "click 640 360", "click 640 360");
+
+        Assert.Single(TestKit.Printed("scene Main", from));
+        Assert.Empty(TestKit.Printed("Sight Check"));
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void SoundListsFillEveryClipFromTheirXml()
+    {
+        TestKit.Reset();
+        TutorialSounds sounds = null;
+        NumberReader reader = null;
+        Engine.Build(() =>
+        {
+            Scenes.Calibration();
+            sounds = GameObject.FindWithTag("SoundManager").GetComponent<TutorialSounds>();
+            reader = GameObject.FindWithTag("NumberReader").GetComponent<NumberReader>();
+        });
+
+        foreach (object list in new object[] { sounds, reader })
+            foreach (FieldInfo f in list.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (f.FieldType == typeof(AudioClip)) Assert.True((AudioClip)f.GetValue(list) != null, f.Name);
+                // The *_X arrays are read by nothing and filled by no xml.
+                if (f.FieldType == typeof(AudioClip[]) && !f.Name.EndsWith("_X"))
+                    Assert.All((AudioClip[])f.GetValue(list), c => Assert.True(c != null, f.Name));
+            }
+        TestKit.NoExceptions();
+    }
+}
