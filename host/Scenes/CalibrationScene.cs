@@ -37,25 +37,19 @@ namespace AudioGameHub.Host
             soundManager.AddComponent<TutorialSounds>().ImportAudioFile();
             CalibrationNumberReader();
 
-            // The 3D sound: the border ding and a source at each corner.
+            GameObject canvas = MakeUI("Canvas", null, 0, 0, 0, 0);
+
+            GameObject managerObject = Make("CalibrationManager");
+            CalibrationManager manager = managerObject.AddComponent<CalibrationManager>();
+            managerObject.AddComponent<CalibrationSkip>();
+
+            // The 3D sound: the border ding, and a source on each overlay corner (it sounds once the corner is shown).
             GameObject ception = Make("ThreeDCeption");
             ThreeDCeption threeD = ception.AddComponent<ThreeDCeption>();
             GameObject borderSource = Make("BorderSource", ception);
             borderSource.transform.localPosition = new Vector3(0, 0, -8);
             threeD.borderSource = borderSource.AddComponent<AudioSource>();
             threeD.CornerSources = new AudioSource[4];
-            for (int i = 0; i < 4; i++)
-            {
-                GameObject source = Make("CornerSource_" + cornerNames[i], ception);
-                source.transform.localPosition = new Vector3(System.Math.Sign(corners[i].x) * 8.9f, System.Math.Sign(corners[i].y) * 5f, -8);
-                threeD.CornerSources[i] = source.AddComponent<AudioSource>();
-            }
-
-            GameObject canvas = MakeUI("Canvas", null, 0, 0, 0, 0);
-
-            GameObject managerObject = Make("CalibrationManager");
-            CalibrationManager manager = managerObject.AddComponent<CalibrationManager>();
-            managerObject.AddComponent<CalibrationSkip>();
 
             // The overlay: the tutorial's copy of the global overlay, its corners and their pulses.
             GameObject overlayCanvas = MakeUI("OverlayCanvas", null, 0, 0, 0, 0);
@@ -78,6 +72,7 @@ namespace AudioGameHub.Host
                 button.AddComponent<Button>().onClick.AddListener(() => overlay.OnClick(which));
                 button.SetActive(false);
                 manager.globalOverlay[i] = button;
+                threeD.CornerSources[i] = button.AddComponent<AudioSource>();
 
                 GameObject pulse = MakeUI("Pulse_" + cornerNames[i], overlayCanvas, corners[i].x, corners[i].y, corner * 0.64f, corner * 0.64f);
                 pulse.AddComponent<Image>();
