@@ -78,20 +78,22 @@ public class CalibrationTests
     }
 
     [Fact]
-    public void LaterRunFiveQuickTapsSkipIt()
+    public void LaterRunFromTheMenuFiveQuickTapsSkipItBackToTheMenu()
     {
         string data = TestKit.NewDataFolder();
         TestKit.Reset(data);
         SettingsManager.SaveSettings();
         TestKit.Boot(data);
-        TestKit.Type("wait 20");
-        SceneManager.LoadScene("Calibration");
-        TestKit.Type("wait 1");
+        string tap = "click 640 360";
+        TestKit.Type(tap, tap, tap, tap, tap, "wait 1");
+        TestKit.Type("key RightArrow", "key RightArrow", "key RightArrow", "key RightArrow", "key RightArrow", "wait 1", "key Return", "wait 1");
+        Assert.Equal("Calibration", Engine.CurrentScene);
+        Assert.NotEmpty(TestKit.Printed("play Tutorial_Calibration_1a_PC"));
         int from = Engine.Log.Count;
 
-        TestKit.Type("click 640 360", "click 640 360", "click 640 360", "click 640 360", "click 640 360");
+        TestKit.Type(tap, tap, tap, tap, tap, "wait 2");
 
-        Assert.Single(TestKit.Printed("scene Main", from));
+        InOrder(from, "scene Main", "play Screen_MainMenu");
         Assert.Empty(TestKit.Printed("Sight Check"));
         TestKit.NoExceptions();
     }
