@@ -1,0 +1,83 @@
+// J14 labyrinth: the Labyrinth scene as the host builds it (generator, save, painter, manager).
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LabyrinthTests
+{
+    static RandomGeneratorScript Generator()
+    {
+        return GameObject.Find("RandomGenerator").GetComponent<RandomGeneratorScript>();
+    }
+
+    static Labyrinth Manager()
+    {
+        return GameObject.FindWithTag("GameManager").GetComponent<Labyrinth>();
+    }
+
+    // Every room as "x,y level doors", doors as the letters of its passages.
+    static List<string> Describe(Room[,] rooms)
+    {
+        var list = new List<string>();
+        foreach (Room r in rooms)
+            if (r != null)
+                list.Add(r.Position.x + "," + r.Position.y + " " + r.MusicLevelInRoom + " "
+                    + (r.North != null ? "N" : "") + (r.East != null ? "E" : "") + (r.South != null ? "S" : "") + (r.West != null ? "W" : ""));
+        list.Sort();
+        return list;
+    }
+
+    static void LoadLabyrinth(SettingsManager.GameState state)
+    {
+        SettingsManager.settings.state = state;
+        SceneManager.LoadScene("Labyrinth");
+        TestKit.Type("wait 0.1");
+    }
+
+    [Fact]
+    public void NewGameGeneratesAConnectedLabyrinthThatContinueLoadsBack()
+    {
+        TestKit.Boot(TestKit.NewDataFolder());
+        LoadLabyrinth(SettingsManager.GameState.NEW_GAME);
+
+        Room[,] rooms = Generator().getLabyrinth();
+        Room start = Manager().currentRoom;
+        Assert.Equal(1, start.MusicLevelInRoom);
+
+        // every room is reached from the centre through its passages, each passage painted as one door
+        var seen = new HashSet<Room> { rooms[5, 5] };
+        var todo = new Queue<Room>(seen);
+        while (todo.Count > 0)
+        {
+            Room r = todo.Dequeue();
+            foreach (var (next, door) in new[] { (r.North, r.NorthDoor), (r.East, r.EastDoor), (r.South, r.SouthDoor), (r.West, r.WestDoor) })
+            {
+                if (next == null) { Assert.Null(door); continue; }
+                Assert.NotNull(door);
+                if (seen.Add(next)) todo.Enqueue(next);
+            }
+        }
+        Assert.Equal(rooms.Cast<Room>().Count(r => r != null), seen.Count);
+        List<string> before = Describe(rooms);
+
+        Manager().Back();
+        LoadLabyrinth(SettingsManager.GameState.CONTINUE);
+
+        Assert.Equal(before, Describe(Generator().getLabyrinth()));
+        Assert.Equal(start.Position, Manager().currentRoom.Position);
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void TheTutorialLabyrinthIsTheCentreAndFourRoomsEast()
+    {
+        TestKit.Boot(TestKit.NewDataFolder());
+        LoadLabyrinth(SettingsManager.GameState.TUTORIAL);
+
+        Assert.Equal(new[] { "5,5 14 E", "6,5 14 EW", "7,5 13 EW", "8,5 12 EW", "9,5 11 W" }, Describe(Generator().getLabyrinth()));
+        Assert.Same(Generator().getLabyrinth()[5, 5], Manager().currentRoom);
+        TestKit.NoExceptions();
+    }
+}
