@@ -1,4 +1,4 @@
-// J14 labyrinth: the Labyrinth scene as the host builds it (generator, save, painter, manager).
+// J14 labyrinth: the Labyrinth scene as the host builds it (generator, save, painter, manager), from its menu.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -29,18 +29,22 @@ public class LabyrinthTests
         return list;
     }
 
-    static void LoadLabyrinth(SettingsManager.GameState state)
+    /// <summary>Boots on a data folder with saved settings and skips the logos into the main menu.</summary>
+    public static void ToMain()
     {
-        SettingsManager.settings.state = state;
-        SceneManager.LoadScene("Labyrinth");
-        TestKit.Type("wait 0.1");
+        string data = TestKit.Reset();
+        SettingsManager.SaveSettings();
+        TestKit.Boot(data);
+        for (int i = 0; i < 5; i++) TestKit.Type("click 640 360");
+        TestKit.Type("wait 1");
     }
 
     [Fact]
     public void NewGameGeneratesAConnectedLabyrinthThatContinueLoadsBack()
     {
-        TestKit.Boot(TestKit.NewDataFolder());
-        LoadLabyrinth(SettingsManager.GameState.NEW_GAME);
+        ToMain();
+        TestKit.Type("key RightArrow", "key RightArrow", "key RightArrow", "wait 1", "key Return", "wait 1", "key Return", "wait 1");
+        Assert.Equal("Labyrinth", Engine.CurrentScene);
 
         Room[,] rooms = Generator().getLabyrinth();
         Room start = Manager().currentRoom;
@@ -62,9 +66,11 @@ public class LabyrinthTests
         Assert.Equal(rooms.Cast<Room>().Count(r => r != null), seen.Count);
         List<string> before = Describe(rooms);
 
-        Manager().Back();
-        LoadLabyrinth(SettingsManager.GameState.CONTINUE);
+        TestKit.Type("key Escape", "wait 2");
+        Assert.Equal("Main", Engine.CurrentScene);
+        TestKit.Type("key LeftArrow", "wait 1", "key Return", "wait 1");   // Continue, before New game
 
+        Assert.Equal("Labyrinth", Engine.CurrentScene);
         Assert.Equal(before, Describe(Generator().getLabyrinth()));
         Assert.Equal(start.Position, Manager().currentRoom.Position);
         TestKit.NoExceptions();
@@ -74,7 +80,9 @@ public class LabyrinthTests
     public void TheTutorialLabyrinthIsTheCentreAndFourRoomsEast()
     {
         TestKit.Boot(TestKit.NewDataFolder());
-        LoadLabyrinth(SettingsManager.GameState.TUTORIAL);
+        SettingsManager.settings.state = SettingsManager.GameState.TUTORIAL;
+        SceneManager.LoadScene("Labyrinth");
+        TestKit.Type("wait 0");
 
         Assert.Equal(new[] { "5,5 14 E", "6,5 14 EW", "7,5 13 EW", "8,5 12 EW", "9,5 11 W" }, Describe(Generator().getLabyrinth()));
         Assert.Same(Generator().getLabyrinth()[5, 5], Manager().currentRoom);

@@ -1,0 +1,23 @@
+// J15 slot machine: leaving the SlotMachine scene keeps a better high score and returns to the menu.
+using UnityEngine;
+using Xunit;
+
+public class SlotMachineTests
+{
+    [Fact]
+    public void EscapeKeepsTheWinningsAsHighScoreAndReturnsToTheMenu()
+    {
+        LabyrinthTests.ToMain();
+        TestKit.Type("key RightArrow", "key RightArrow", "key RightArrow", "key RightArrow", "wait 1", "key Return", "wait 1", "key Return", "wait 1");
+        Assert.Equal("SlotMachine", Engine.CurrentScene);
+
+        SaveLoadManager._instance.slotMoney = 1500;
+        int at = Engine.Log.Count;
+        TestKit.Type("key Escape", "wait 2");
+
+        Assert.Equal("Main", Engine.CurrentScene);
+        Assert.NotEmpty(TestKit.Printed("play Screen_SlotMachineMenu", at));
+        Assert.Equal(1500, SaveLoadManager.LoadScore(SaveLoadManager.Games.SLOT_MACHINE).gameScores[0]);
+        TestKit.NoExceptions();
+    }
+}
