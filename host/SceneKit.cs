@@ -30,6 +30,19 @@ namespace AudioGameHub.Host
             return (AudioClip)Resources.Load("Audio/" + path);
         }
 
+        /// <summary>A NumberReader tagged NumberReader, with its AudioSource, filled by its own ImportAudioFile from Data/XML (clips in Audio/Numbers/GAMENAME).</summary>
+        public static NumberReader MakeNumberReader(string xml, string gameName)
+        {
+            GameObject readerObject = Make("NumberReader", null, "NumberReader");
+            readerObject.AddComponent<AudioSource>();
+            NumberReader reader = readerObject.AddComponent<NumberReader>();
+            reader.XML = xml;
+            reader.GameName = gameName;
+            reader.playNewVoiceNumber = true;
+            reader.ImportAudioFile();
+            return reader;
+        }
+
         public static AudioClip[] Clips(params string[] paths)
         {
             AudioClip[] clips = new AudioClip[paths.Length];

@@ -11,7 +11,7 @@ public class NumberReaderTests
     {
         TestKit.Reset();
         NumberReader reader = null;
-        Engine.Build(() => reader = Scenes.CalibrationNumberReader());
+        Engine.Build(() => reader = SceneKit.MakeNumberReader("NumberReader", "Tutorial"));
         return reader;
     }
 
@@ -30,7 +30,7 @@ public class NumberReaderTests
     public void ReadsWholeNumbersNegativesAndDecimals()
     {
         NumberReader reader = NewReader();
-        string N(params string[] names) { return string.Join(" ", names.Select(n => char.IsDigit(n[0]) ? "Number_" + n : n)); }
+        string N(params string[] names) { return string.Join(" ", names.Select(n => char.IsDigit(n[0]) ? "Numbers_" + n : n)); }
 
         Assert.Equal(N("0"), Hear(reader, () => reader.readNumber(0)));
         Assert.Equal(N("7"), Hear(reader, () => reader.readNumber(7)));
@@ -61,7 +61,7 @@ public class NumberReaderTests
         reader.startReading();
         Engine.Run(1f);                      // half way through the pause
         Assert.Equal(1f, reader.getTime(), 2);
-        Assert.Single(TestKit.Printed("play Number_7 (NumberReader) pan 0 pitch 1.5"));
+        Assert.Single(TestKit.Printed("play Numbers_7 (NumberReader) pan 0 pitch 1.5"));
         Assert.Empty(TestKit.Printed("play Point"));
 
         Engine.Run(1.1f);
@@ -79,14 +79,14 @@ public class NumberReaderTests
         reader.startReading();
         Engine.Run(0.1f);
         Assert.True(reader.skip());                      // 2 at once
-        Assert.Single(TestKit.Printed("play Number_2"));
+        Assert.Single(TestKit.Printed("play Numbers_2"));
 
         reader.pauseReading();
         Engine.Run(2f);
-        Assert.Empty(TestKit.Printed("play Number_3"));
+        Assert.Empty(TestKit.Printed("play Numbers_3"));
         reader.resumeReading();
         Engine.Run(0.6f);
-        Assert.Single(TestKit.Printed("play Number_3"));
+        Assert.Single(TestKit.Printed("play Numbers_3"));
 
         reader.fadeAndStopReading();
         Engine.Run(0.3f);
@@ -102,7 +102,7 @@ public class NumberReaderTests
         reader.startReading();
         reader.stopReading();
         Engine.Run(1f);
-        Assert.Empty(TestKit.Printed("play Number_7"));
+        Assert.Empty(TestKit.Printed("play Numbers_7"));
         Assert.False(reader.skip());
         TestKit.NoExceptions();
     }

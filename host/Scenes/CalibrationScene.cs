@@ -35,7 +35,7 @@ namespace AudioGameHub.Host
             // Sounds: the tutorial's voice clips and the number reader, each filled from its Data xml.
             GameObject soundManager = Make("TutorialSounds", null, "SoundManager");
             soundManager.AddComponent<TutorialSounds>().ImportAudioFile();
-            CalibrationNumberReader();
+            MakeNumberReader("NumberReader", "Tutorial");
 
             GameObject canvas = MakeUI("Canvas", null, 0, 0, 0, 0);
 
@@ -140,19 +140,6 @@ namespace AudioGameHub.Host
             manager.errorSound = Clip("Tutorial/Error");
             manager.pressRepeatButton = Clip("Tutorial/PressRepeatButton");
             manager.swipeRepeatButton = Clip("Tutorial/SwipeRepeatButton");
-        }
-
-        /// <summary>The Calibration scene's NumberReader (tagged NumberReader, with its AudioSource), filled from Data/TutorialNumbers.</summary>
-        public static NumberReader CalibrationNumberReader()
-        {
-            GameObject readerObject = Make("NumberReader", null, "NumberReader");
-            readerObject.AddComponent<AudioSource>();
-            NumberReader reader = readerObject.AddComponent<NumberReader>();
-            reader.XML = "TutorialNumbers";
-            reader.GameName = "Tutorial";
-            reader.playNewVoiceNumber = true;
-            reader.ImportAudioFile();
-            return reader;
         }
     }
 }

@@ -57,13 +57,7 @@ namespace AudioGameHub.Host
             sounds.repeatDoubleTap = Clip("Memory/repeatDoubleTap");
             sounds.repeatDoubleTap_PC = Clip("Memory/repeatDoubleTap_PC");
 
-            GameObject readerObject = Make("NumberReader", null, "NumberReader");
-            readerObject.AddComponent<AudioSource>();
-            NumberReader reader = readerObject.AddComponent<NumberReader>();
-            reader.XML = "NumberReader";
-            reader.GameName = "Memory";
-            reader.playNewVoiceNumber = true;
-            reader.ImportAudioFile();
+            MakeNumberReader("NumberReader", "Memory");
         }
 
         /// <summary>

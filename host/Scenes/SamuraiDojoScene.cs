@@ -40,7 +40,7 @@ namespace AudioGameHub.Host
             sounds.points = Clip("SamuraiDojo/Points");
             sounds.and = Clip("SamuraiDojo/And");
 
-            BuildSamuraiNumberReader();
+            MakeNumberReader("NumberReader", "Samurai");
         }
 
         /// <summary>What a samurai scene builder wires on its own game manager.</summary>
@@ -144,18 +144,6 @@ namespace AudioGameHub.Host
             GameObject area = MakeUI(name, parent, x, y, width, height);
             area.AddComponent<SamuraiClick>().thisPlayer = player;
             return area;
-        }
-
-        // The NumberReader of the samurai games, filled by its own ImportAudioFile.
-        static void BuildSamuraiNumberReader()
-        {
-            GameObject readerObject = Make("NumberReader", null, "NumberReader");
-            readerObject.AddComponent<AudioSource>();
-            NumberReader reader = readerObject.AddComponent<NumberReader>();
-            reader.XML = "NumberReader";
-            reader.GameName = "Samurai";
-            reader.playNewVoiceNumber = true;
-            reader.ImportAudioFile();
         }
     }
 }

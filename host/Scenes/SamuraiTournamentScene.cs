@@ -40,7 +40,7 @@ namespace AudioGameHub.Host
             sounds.finishGameIn = Clip("SamuraiTournament/Finish_Game_In");
             sounds.and = Clip("SamuraiTournament/And");
 
-            BuildSamuraiNumberReader();
+            MakeNumberReader("NumberReader", "Samurai");
         }
     }
 }
