@@ -36,6 +36,7 @@ namespace AudioGameHub.Host
             Engine.Reset();
             ApplyOptions(args);
             Scenes.RegisterAll();
+            Engine.MouseMove(Screen.width / 2f, Screen.height / 2f);   // the pointer starts in the middle of the screen
             SceneManager.LoadScene("Logo");
             for (int i = 0; i < StartFrames; i++) Engine.Step();
         }
