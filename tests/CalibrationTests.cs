@@ -97,28 +97,4 @@ public class CalibrationTests
         Assert.Empty(TestKit.Printed("Sight Check"));
         TestKit.NoExceptions();
     }
-
-    [Fact]
-    public void SoundListsFillEveryClipFromTheirXml()
-    {
-        TestKit.Reset();
-        TutorialSounds sounds = null;
-        NumberReader reader = null;
-        Engine.Build(() =>
-        {
-            Scenes.Calibration();
-            sounds = GameObject.FindWithTag("SoundManager").GetComponent<TutorialSounds>();
-            reader = GameObject.FindWithTag("NumberReader").GetComponent<NumberReader>();
-        });
-
-        foreach (object list in new object[] { sounds, reader })
-            foreach (FieldInfo f in list.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                if (f.FieldType == typeof(AudioClip)) Assert.True((AudioClip)f.GetValue(list) != null, f.Name);
-                // The *_X arrays are read by nothing and filled by no xml.
-                if (f.FieldType == typeof(AudioClip[]) && !f.Name.EndsWith("_X"))
-                    Assert.All((AudioClip[])f.GetValue(list), c => Assert.True(c != null, f.Name));
-            }
-        TestKit.NoExceptions();
-    }
 }

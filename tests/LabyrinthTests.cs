@@ -29,20 +29,10 @@ public class LabyrinthTests
         return list;
     }
 
-    /// <summary>Boots on a data folder with saved settings and skips the logos into the main menu.</summary>
-    public static void ToMain()
-    {
-        string data = TestKit.Reset();
-        SettingsManager.SaveSettings();
-        TestKit.Boot(data);
-        for (int i = 0; i < 5; i++) TestKit.Type("click 640 360");
-        TestKit.Type("wait 1");
-    }
-
     [Fact]
     public void NewGameGeneratesAConnectedLabyrinthThatContinueLoadsBack()
     {
-        ToMain();
+        TestKit.ToMain();
         TestKit.Type("key RightArrow", "key RightArrow", "key RightArrow", "wait 1", "key Return", "wait 1", "key Return", "wait 1");
         Assert.Equal("Labyrinth", Engine.CurrentScene);
 

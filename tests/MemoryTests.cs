@@ -7,22 +7,6 @@ using Xunit;
 
 public class MemoryTests
 {
-    /// <summary>Boots like the host on a data folder with saved settings and skips the logos into Main.</summary>
-    internal static string ToMain(string data = null)
-    {
-        data = data ?? TestKit.NewDataFolder();
-        if (!File.Exists(Path.Combine(data, SettingsManager.settingsFileName)))
-        {
-            TestKit.Reset(data);
-            SettingsManager.SaveSettings();
-        }
-        TestKit.Boot(data);
-        for (int i = 0; i < 5; i++) TestKit.Type("click 640 360");
-        TestKit.Type("wait 1");
-        Assert.Equal("Main", Engine.CurrentScene);
-        return data;
-    }
-
     internal static MemoryGameManager Game()
     {
         return GameObject.FindWithTag("GameManager").GetComponent<MemoryGameManager>();
@@ -62,7 +46,7 @@ public class MemoryTests
     [Fact]
     public void NewGameClearsALevelContinuesItAndALostGameLeavesAHighScoreForTheNextRun()
     {
-        string data = ToMain();
+        string data = TestKit.ToMain();
         MemoryGameManager game = NewGame();
         Heard(0, "Memory_Welcome", "Memory_Introduction_1_pc", "wood_door_knock_01_one_Knock", "Memory_Introduction_2_pc",
             "cat_meow_09", "Memory_Introduction_3", "Memory_Box_Ammount_6");
@@ -95,7 +79,7 @@ public class MemoryTests
         long best = SaveLoadManager.LoadScore(SaveLoadManager.Games.MEMORY).gameScores[0];
         Assert.True(best > 0);
 
-        ToMain(data);
+        TestKit.ToMain(data);
         at = Engine.Log.Count;
         TestKit.Type("key Return", "wait 1", "key RightArrow", "key RightArrow", "wait 1", "key Return", "wait 5");
         Assert.Single(TestKit.Printed("text ScoreText: " + best + " POINTS", at));
@@ -106,7 +90,7 @@ public class MemoryTests
     [Fact]
     public void WinningTheLastLevelWithoutANewHighScoreEndsTheGameAndGoesBack()
     {
-        ToMain();
+        TestKit.ToMain();
         SaveLoadManager._instance.Memory_level = 5;
         SaveLoadManager._instance.hasContinue[6] = true;
         SaveLoadManager.SaveGame(SaveLoadManager.Games.MEMORY, new HighScore(new long[] { 10000000 }, new float[1]));

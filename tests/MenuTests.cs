@@ -11,24 +11,6 @@ public class MenuTests
     // Corners of the overlay on the 1280x720 screen (squares of 144 px).
     const string BackCorner = "72 648";
 
-    /// <summary>Boots like the host on a data folder with saved settings and skips the logos into Main.</summary>
-    static string ToMain(string data = null, bool android = false)
-    {
-        data = data ?? TestKit.NewDataFolder();
-        if (!File.Exists(Path.Combine(data, SettingsManager.settingsFileName)))
-        {
-            TestKit.Reset(data);
-            SettingsManager.SaveSettings();
-        }
-        TestKit.Reset(data);
-        if (android) Application.platform = RuntimePlatform.Android;
-        SceneManager.LoadScene("Logo");
-        for (int i = 0; i < 5; i++) TestKit.Type("click 640 360");
-        TestKit.Type("wait 1");
-        Assert.Equal("Main", Engine.CurrentScene);
-        return data;
-    }
-
     static void Keys(params string[] keys)
     {
         foreach (string key in keys) TestKit.Type("key " + key, "wait 1");
@@ -50,7 +32,7 @@ public class MenuTests
     [Fact]
     public void BrowsingMovesSpeaksOpensSubMenusAndComesBack()
     {
-        ToMain();
+        TestKit.ToMain();
         Heard(0, "MainMenu_Welcome");
 
         int at = Mark();
@@ -98,7 +80,7 @@ public class MenuTests
     [Fact]
     public void ADisabledCornerSwallowsItsClicks()
     {
-        ToMain();
+        TestKit.ToMain();
         int at = Mark();
         TestKit.Type("dclick " + BackCorner, "wait 1");
 
@@ -109,7 +91,7 @@ public class MenuTests
     [Fact]
     public void SettingsChangeTheVolumesAndComeBackAfterARestart()
     {
-        string data = ToMain();
+        string data = TestKit.ToMain();
         Right(6);
         Keys("Return");
         Assert.True(SettingsManager.settings.isSettingsScreen);
@@ -133,7 +115,7 @@ public class MenuTests
         Assert.Equal(0.9f, sources[(int)SOURCE_QUEUE.VOICE].volume, 3);
         Assert.Equal(0.9f, sources[(int)SOURCE_QUEUE.SOUND_EFFECTS].volume, 3);
 
-        ToMain(data);
+        TestKit.ToMain(data);
         Assert.Equal(0.9f, SettingsManager.settings.getVolume(SettingsManager.VolumeType.VOICE), 3);
         Assert.Equal(0.9f, SettingsManager.settings.getVolume(SettingsManager.VolumeType.SFX), 3);
         Assert.False(SettingsManager.settings.borderSoundOn);
@@ -145,7 +127,7 @@ public class MenuTests
     [Fact]
     public void TheMenuTutorialRunsItsStates()
     {
-        ToMain();
+        TestKit.ToMain();
         Right(7);
         int at = Mark();
         Keys("Return");
@@ -167,7 +149,7 @@ public class MenuTests
     [Fact]
     public void GameMenusSetTheStateAndLoadTheGame()
     {
-        ToMain();
+        TestKit.ToMain();
         SaveLoadManager._instance.hasContinue[(int)GAMETYPE.MEMORY] = true;
         Keys("Return", "Return");
         Assert.Equal(SettingsManager.GameState.CONTINUE, SettingsManager.settings.state);
@@ -193,7 +175,7 @@ public class MenuTests
     [Fact]
     public void CalibrationIsLoadedAsAGameAndItsQuitReturnsToTheEntry()
     {
-        ToMain();
+        TestKit.ToMain();
         Right(5);
         Keys("Return");
         Assert.Equal("Calibration", ScreenManager.Instance().currentGame);
@@ -213,7 +195,7 @@ public class MenuTests
     [Fact]
     public void SamuraiMenusSetThePlayersAndLeaveFourPlayersToPhones()
     {
-        ToMain();
+        TestKit.ToMain();
         Right(1);
         Keys("Return");
         Assert.NotEmpty(TestKit.Printed("play Screen_SDPlayersMenu_PC"));
@@ -225,7 +207,7 @@ public class MenuTests
         Assert.Equal(SettingsManager.GameState.NEW_GAME, SettingsManager.settings.state);
         Assert.Single(TestKit.Printed("scene SamuraiDojo"));
 
-        ToMain(android: true);
+        TestKit.ToMain(android: true);
         Right(2);
         Keys("Return");
         Assert.NotEmpty(TestKit.Printed("play Screen_STPlayersMenu "));
@@ -238,7 +220,7 @@ public class MenuTests
     [Fact]
     public void CreditsScrollStopWhileHeldAndGoBack()
     {
-        ToMain();
+        TestKit.ToMain();
         Right(8);
         Keys("Return");
         Assert.Equal("Credits", Engine.CurrentScene);
@@ -276,7 +258,7 @@ public class MenuTests
     {
         foreach (bool android in new[] { false, true })
         {
-            ToMain(android: android);
+            TestKit.ToMain(android: android);
             Right(9);
             Keys("Return");
             GameObject[] buttons = ScreenManager.GetScreen().buttons;

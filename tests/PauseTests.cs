@@ -7,7 +7,7 @@ public class PauseTests
     [Fact]
     public void SettingsPausesTheGameBackResumesAndRepeatsInfoSpeaksAndVisibilityCancelsTheBonus()
     {
-        MemoryTests.ToMain();
+        TestKit.ToMain();
         MemoryGameManager game = MemoryTests.NewGame();
         Assert.True(VisibleBonusManager.VisibleBonusFlag[6]);
 

@@ -22,7 +22,7 @@ public class SavingTests
     [Fact]
     public void ANewRunReadsBackScoresFlagsAndProgressAndUPostsTheScores()
     {
-        string data = MemoryTests.ToMain();
+        string data = TestKit.ToMain();
         Assert.StartsWith("SLOT MACHINE:0,ARCHERY:0,HUNT:0,SAMURAI TOURNAMENT:0,", PostedScores());   // nothing saved yet
 
         SaveLoadManager save = SaveLoadManager._instance;
@@ -35,7 +35,7 @@ public class SavingTests
         save.Memory_totalScore = 900;
         SaveLoadManager.SaveGame(SaveLoadManager.Games.MEMORY, new HighScore(new long[] { 1234 }, new float[] { 80.25f }));
 
-        MemoryTests.ToMain(data);
+        TestKit.ToMain(data);
         save = SaveLoadManager._instance;
         Assert.True(save.hasContinue[6] && save.skippable[6] && VisibleBonusManager.VisibleBonusFlag[6]);
         Assert.False(save.hasContinue[5] || save.skippable[5] || save.visibleBonusFlag[5]);

@@ -7,7 +7,7 @@ public class SlotMachineTests
     [Fact]
     public void EscapeKeepsTheWinningsAsHighScoreAndReturnsToTheMenu()
     {
-        LabyrinthTests.ToMain();
+        TestKit.ToMain();
         TestKit.Type("key RightArrow", "key RightArrow", "key RightArrow", "key RightArrow", "wait 1", "key Return", "wait 1", "key Return", "wait 1");
         Assert.Equal("SlotMachine", Engine.CurrentScene);
 

@@ -35,6 +35,24 @@ public static class TestKit
         SceneManager.LoadScene("Logo");
     }
 
+    /// <summary>Boots like the host on a data folder with saved settings (a later run) and skips the logos into Main.</summary>
+    public static string ToMain(string data = null, bool android = false)
+    {
+        data = data ?? NewDataFolder();
+        if (!File.Exists(Path.Combine(data, SettingsManager.settingsFileName)))
+        {
+            Reset(data);
+            SettingsManager.SaveSettings();
+        }
+        Reset(data);
+        if (android) Application.platform = RuntimePlatform.Android;
+        SceneManager.LoadScene("Logo");
+        for (int i = 0; i < 5; i++) Type("click 640 360");
+        Type("wait 1");
+        Assert.Equal("Main", Engine.CurrentScene);
+        return data;
+    }
+
     /// <summary>Runs host commands, one a line.</summary>
     public static void Type(params string[] commands)
     {
