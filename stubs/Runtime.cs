@@ -27,7 +27,7 @@ namespace UnityEngine
         public const int NeverSleep = -1;
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
+    public enum RuntimePlatform { WindowsPlayer = 2, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
@@ -48,7 +48,7 @@ namespace UnityEngine
         public static void Log(object message) { Engine.Print("log " + message); }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {
@@ -57,16 +57,15 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Delete = 127,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
+        A = 97, C = 99, I = 105, L = 108, M = 109, P = 112, Q = 113, S = 115, U = 117, V = 118, Z = 122,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
     }
 
     public static class Input
     {
         internal static readonly List<KeyCode> pendingKeys = new List<KeyCode>();
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly List<KeyCode> toRelease = new List<KeyCode>();
         internal static bool mouseHeld, mouseDown, mouseUp;
 
@@ -76,7 +75,6 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(string name) { return down.Contains(FromName(name)); }
 
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
@@ -85,24 +83,12 @@ namespace UnityEngine
 
         static KeyCode FromName(string name)
         {
-            switch (name)
-            {
-                case "space": return KeyCode.Space;
-                case "return": return KeyCode.Return;
-                case "enter": return KeyCode.KeypadEnter;
-                case "escape": return KeyCode.Escape;
-                case "backspace": return KeyCode.Backspace;
-                case "up": return KeyCode.UpArrow;
-                case "down": return KeyCode.DownArrow;
-                case "left": return KeyCode.LeftArrow;
-                case "right": return KeyCode.RightArrow;
-            }
             return Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None;
         }
 
         internal static void Reset()
         {
-            pendingKeys.Clear(); held.Clear(); down.Clear(); up.Clear(); toRelease.Clear();
+            pendingKeys.Clear(); down.Clear(); up.Clear(); toRelease.Clear();
             mouseHeld = mouseDown = mouseUp = false;
             mousePosition = Vector3.zero;
             multiTouchEnabled = true;
@@ -111,9 +97,9 @@ namespace UnityEngine
         // A key pressed with Engine.PressKey is down on the next frame and released on the one after.
         internal static void BeginFrame()
         {
-            foreach (var k in toRelease) { held.Remove(k); up.Add(k); }
+            foreach (var k in toRelease) up.Add(k);
             toRelease.Clear();
-            foreach (var k in pendingKeys) { held.Add(k); down.Add(k); toRelease.Add(k); }
+            foreach (var k in pendingKeys) { down.Add(k); toRelease.Add(k); }
             pendingKeys.Clear();
         }
 
@@ -148,7 +134,6 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
         public override string ToString() { return text; }
@@ -255,7 +240,6 @@ namespace UnityEngine
 
     public struct RaycastHit2D
     {
-        public Collider2D collider { get; }
     }
 
     public static class Physics2D
@@ -270,7 +254,6 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public GameObject gameObject { get; set; }
     }
 
     public sealed class WWW

@@ -41,7 +41,6 @@ namespace UnityEngine.UI
 
             public int Count { get { return listeners.Count; } }
             public void AddListener(Action call) { listeners.Add(call); }
-            public void RemoveAllListeners() { listeners.Clear(); }
 
             public void Invoke()
             {
