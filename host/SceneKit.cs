@@ -24,6 +24,14 @@ namespace AudioGameHub.Host
             return go;
         }
 
+        /// <summary>The scene's camera, tagged MainCamera (Camera.main), where the Unity scene holds it.</summary>
+        public static Camera MakeMainCamera()
+        {
+            GameObject go = Make("Main Camera", null, "MainCamera");
+            go.transform.localPosition = new Vector3(0, 0, -10);
+            return go.AddComponent<Camera>();
+        }
+
         /// <summary>The clip at Resources/Audio/PATH.</summary>
         public static AudioClip Clip(string path)
         {

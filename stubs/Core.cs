@@ -66,6 +66,7 @@ namespace UnityEngine
         bool active = true;
 
         public string tag = "Untagged";
+        public int layer;
         public Transform transform { get; internal set; }
 
         public GameObject(string name) : this(name, true) { }

@@ -53,7 +53,7 @@ namespace UnityEngine
             building = 0; tick = 0; now = 0; FrameCount = 0; CurrentScene = null; QuitRequested = false;
             Time.time = 0; Time.deltaTime = FrameTime;
             Input.Reset(); PointerInput.Reset();
-            Random.InitState(0);
+            Random.InitState(Environment.TickCount);   // seeded anew at each start, as Unity does
             Screen.width = 1280; Screen.height = 720; Screen.sleepTimeout = 0;
             Application.platform = RuntimePlatform.WindowsPlayer;
             Cursor.lockState = CursorLockMode.None;
@@ -115,11 +115,12 @@ namespace UnityEngine
             foreach (var b in Behaviours().FindAll(Runs)) if (Runs(b)) { EnsureStarted(b); Call(b, "FixedUpdate"); }
             RunCoroutines(Phase.Fixed);
 
+            // The EventSystem runs first in the script order: pointer events come before the other Updates.
+            PointerInput.Dispatch();
+
             foreach (var b in Behaviours().FindAll(Runs)) if (Runs(b)) { EnsureStarted(b); Call(b, "Update"); }
             RunCoroutines(Phase.Coroutines);
             RunInvokes();
-
-            PointerInput.Dispatch();
 
             RunCoroutines(Phase.EndOfFrame);
             Input.EndFrame();
@@ -397,7 +398,7 @@ namespace UnityEngine
 
         static void CopyTree(GameObject from, Dictionary<object, object> map, List<(GameObject, GameObject)> pairs)
         {
-            var to = new GameObject(from.name, false) { tag = from.tag };
+            var to = new GameObject(from.name, false) { tag = from.tag, layer = from.layer };
             if (!from.activeSelf) to.SetActive(false);
             map[from] = to;
             pairs.Add((from, to));
@@ -525,7 +526,8 @@ namespace UnityEngine
             {
                 case WaitForEndOfFrame _: return phase == Phase.EndOfFrame;
                 case WaitForFixedUpdate _: return phase == Phase.Fixed;
-                case WaitForSeconds _: return phase == Phase.Coroutines && co.waitFrame < FrameCount && now + 1e-6 >= co.resumeAt;
+                // as in Unity, on the first frame past its time
+                case WaitForSeconds _: return phase == Phase.Coroutines && co.waitFrame < FrameCount && now > co.resumeAt + 1e-6;
                 case AsyncOperation op: return phase == Phase.Coroutines && op.isDone;
                 case Coroutine other: return phase == Phase.Coroutines && other.done;
                 default: return phase == Phase.Coroutines && co.waitFrame < FrameCount;
@@ -562,17 +564,9 @@ namespace UnityEngine
 
         internal static Camera MainCamera()
         {
-            Camera any = null;
             foreach (var c in components)
-                if (c is Camera cam && !cam.destroyed && cam.isActiveAndEnabled)
-                {
-                    if (cam.gameObject.tag == "MainCamera") return cam;
-                    any = any ?? cam;
-                }
-            if (any != null) return any;
-            var go = new GameObject("Main Camera") { tag = "MainCamera" };
-            go.transform.localPosition = new Vector3(0, 0, -10);
-            return go.AddComponent<Camera>();
+                if (c is Camera cam && !cam.destroyed && cam.isActiveAndEnabled && cam.gameObject.tag == "MainCamera") return cam;
+            return null;
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.EventSystems (not Unity): the pointer interfaces, PointerEventData, and the
-// stand-in's pointer: like Unity's raycast it sends each event to one object, the one with the smallest
-// RectTransform holding the pointer (ties: the one created last) among active objects with a receiver.
+// stand-in's pointer: like Unity's raycast it sends each event to one object: among active objects with a
+// receiver whose RectTransform holds the pointer, those under the Canvas of the highest sorting order, of these
+// the one with the smallest RectTransform (ties: the one created last).
 // Also OnMouseEnter/OnMouseExit for components that declare them, over their RectTransform.
 using System;
 using System.Collections.Generic;
@@ -127,13 +128,27 @@ namespace UnityEngine.EventSystems
         {
             GameObject best = null;
             float bestArea = float.MaxValue;
+            int bestOrder = int.MinValue;
             foreach (var go in Engine.LiveObjects())
             {
                 if (!go.activeInHierarchy || !(go.transform is RectTransform rt) || !rt.Contains(pos, out float area)) continue;
                 if (!go.components.Exists(c => Receives(c) || Blocks(c))) continue;
-                if (area < bestArea || (area == bestArea && go.serial > best.serial)) { best = go; bestArea = area; }
+                int order = SortingOrder(go);
+                if (order > bestOrder || (order == bestOrder && (area < bestArea || (area == bestArea && go.serial > best.serial))))
+                { best = go; bestArea = area; bestOrder = order; }
             }
             return best;
+        }
+
+        // The sorting order of the nearest Canvas above the object (0 without one).
+        static int SortingOrder(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                var canvas = t.gameObject.GetComponent<Canvas>();
+                if (canvas != null && canvas.enabled) return canvas.sortingOrder;
+            }
+            return 0;
         }
 
         static void Send<T>(GameObject target, Action<T> call) where T : class

@@ -227,8 +227,14 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
 
-        /// <summary>The camera tagged MainCamera (or any); one is made if the scene has none.</summary>
+        /// <summary>The enabled camera tagged MainCamera; null if the scene has none.</summary>
         public static Camera main { get { return Engine.MainCamera(); } }
+    }
+
+    /// <summary>Only its sorting order: the stand-in's pointer reaches a canvas of a higher order first.</summary>
+    public class Canvas : Behaviour
+    {
+        public int sortingOrder;
     }
 
     public struct LayerMask
@@ -244,12 +250,29 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        /// <summary>A hit for every live, enabled collider on the mask's layers whose position the circle covers on its way from origin.</summary>
         public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction, float distance, int layerMask)
         {
-            return new RaycastHit2D[0];
+            direction.Normalize();
+            Vector2 end = origin + direction * distance;
+            var hits = new List<RaycastHit2D>();
+            foreach (var c in Engine.LiveComponents())
+                if (c is Collider2D collider && collider.isActiveAndEnabled && (layerMask & (1 << c.gameObject.layer)) != 0
+                    && DistanceToSegment(c.transform.position, origin, end) <= radius)
+                    hits.Add(new RaycastHit2D());
+            return hits.ToArray();
+        }
+
+        static float DistanceToSegment(Vector2 p, Vector2 a, Vector2 b)
+        {
+            Vector2 ab = b - a;
+            float lengthSquared = Vector2.Dot(ab, ab);
+            float t = lengthSquared == 0 ? 0 : Mathf.Clamp01(Vector2.Dot(p - a, ab) / lengthSquared);
+            return Vector2.Distance(p, a + ab * t);
         }
     }
 
+    /// <summary>A collider at its object's position.</summary>
     public class Collider2D : Behaviour { }
 
     public class Collision2D

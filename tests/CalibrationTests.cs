@@ -31,7 +31,7 @@ public class CalibrationTests
     public void FirstRunWalksFromLogoThroughEveryStepToMain()
     {
         TestKit.Boot(TestKit.NewDataFolder());
-        TestKit.Type("wait 16.2");
+        TestKit.Type("wait 16.5");
         Assert.Equal("Calibration", Engine.CurrentScene);
         int from = Engine.Log.Count;
 

@@ -135,9 +135,13 @@ public class MenuTests
 
         TestKit.Type("wait 2", "dclick 640 360", "wait 2");
         Heard(at, "MenuTutorial_Swipe_1", "MenuTutorial_Swipe_2", "MenuTutorial_Swipe_3");
-        Keys("RightArrow");
-        Heard(at, "MenuTutorial_Select");
+        at = Mark();
+        TestKit.Type("swipe 320 360 900 360", "wait 1");
+        Heard(at, "Tutorial_Progress", "MenuTutorial_Select");
+        at = Mark();
         TestKit.Type("click 640 360", "wait 1");
+        Assert.Empty(TestKit.Printed("MenuTutorial_Return", at));   // one click does not pass the Select step
+        TestKit.Type("wait 1", "dclick 640 360", "wait 1");
         Heard(at, "MenuTutorial_Return");
 
         at = Mark();

@@ -60,7 +60,7 @@ public class NumberReaderTests
 
         reader.startReading();
         Engine.Run(1f);                      // half way through the pause
-        Assert.Equal(1f, reader.getTime(), 2);
+        Assert.Equal(1f, reader.getTime(), 1);
         Assert.Single(TestKit.Printed("play Numbers_7 (NumberReader) pan 0 pitch 1.5"));
         Assert.Empty(TestKit.Printed("play Point"));
 

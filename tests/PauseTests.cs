@@ -16,7 +16,12 @@ public class PauseTests
         Assert.True(PauseManager._instance.isPaused);
         Assert.NotEmpty(TestKit.Printed("play Screen_SettingsMenu", at));
         Assert.Equal(Color.black, PauseManager._instance.blackImage.color);
-        MemoryTests.Open(game.boxManagers[0].boxes[0]);   // the game is paused: the box does not open
+        // the game is paused: the settings menu lies over the boxes and takes the taps and swipes there
+        at = Engine.Log.Count;
+        TestKit.Type("click 860 250", "wait 1", "swipe 420 470 900 470", "wait 1");
+        Assert.NotEmpty(TestKit.Printed("play Entry_Voice", at));
+        Assert.NotEmpty(TestKit.Printed("play Entry_Effects", at));
+        MemoryTests.Open(game.boxManagers[0].boxes[0]);
         Assert.Empty(TestKit.Printed("play household_door_open", at));
 
         at = Engine.Log.Count;

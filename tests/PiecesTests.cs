@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using AudioGameHub.Host;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -68,9 +69,9 @@ public class PiecesTests
         Hunt hunt = null;
         BoundScale east = null;
         FinalPoint final = null;
-        RoomChecker checker = null;
         TargetController target = Build(() =>
         {
+            SceneKit.MakeMainCamera();
             hunt = SceneKit.Make("Hunt").AddComponent<Hunt>();
             hunt.locationBeep = hunt.gameObject.AddComponent<AudioSource>();
             SceneKit.MakeUI("HeadShotTarget", null, 0, 0, 100, 100).AddComponent<HeadShotTarget>().huntManager = hunt;
@@ -80,7 +81,6 @@ public class PiecesTests
             east.target = t;
             final = SceneKit.Make("FinalPoint").AddComponent<FinalPoint>();
             final.target = t;
-            checker = SceneKit.Make("RoomChecker").AddComponent<RoomChecker>();
             return t;
         });
 
@@ -107,8 +107,24 @@ public class PiecesTests
         Vector3 turned = Step();
         Assert.False(-move == turned);
         Assert.Equal(move.magnitude, turned.magnitude, 4);
+        TestKit.NoExceptions();
+    }
 
-        Assert.Empty(TestKit.Printed("FOUND ROOMS"));   // the room checker cast every frame and found nothing
+    [Fact]
+    public void TheRoomCheckerFindsPaintedRoomsNearItAndNoneFarAway()
+    {
+        TestKit.Reset();
+        SettingsManager.settings.state = SettingsManager.GameState.NEW_GAME;
+        SceneManager.LoadScene("Labyrinth");
+        RoomChecker checker = Build(() => SceneKit.Make("RoomChecker").AddComponent<RoomChecker>());
+        checker.rooms = new LayerMask { value = 1 << Scenes.RoomsLayer };
+        TestKit.Type("wait 0");
+        Assert.NotEmpty(TestKit.Printed("FOUND ROOMS"));
+
+        int at = Engine.Log.Count;
+        checker.transform.position = new Vector3(20, 20, 0);
+        TestKit.Type("wait 0");
+        Assert.Empty(TestKit.Printed("FOUND ROOMS", at));
         TestKit.NoExceptions();
     }
 

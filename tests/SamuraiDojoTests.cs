@@ -79,6 +79,9 @@ public class SamuraiDojoTests
         Assert.True(SamuraiKit.Said("Your_Opponent_Wins"));
         Assert.False(SamuraiKit.Said("Gong_"));
         Assert.False(SaveLoadManager._instance.hasContinue[4]);
+        // no new high score: the final score is still spoken, before the menu
+        SamuraiKit.RunUntil(() => Engine.CurrentScene == "Main", 20);
+        Assert.True(SamuraiKit.Said("Samurai_2_Final_Score") && SamuraiKit.Said("Numbers_0") && SamuraiKit.Said("Points"));
         TestKit.NoExceptions();
     }
 

@@ -36,6 +36,7 @@ namespace AudioGameHub.Host
             GameObject soundManager = Make("TutorialSounds", null, "SoundManager");
             soundManager.AddComponent<TutorialSounds>().ImportAudioFile();
             MakeNumberReader("NumberReader", "Tutorial");
+            MakeMainCamera();
 
             GameObject canvas = MakeUI("Canvas", null, 0, 0, 0, 0);
 

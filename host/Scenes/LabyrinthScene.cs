@@ -6,12 +6,17 @@ namespace AudioGameHub.Host
 {
     public static partial class Scenes
     {
+        /// <summary>The layer of the painted rooms (each carries a collider, as the room prefab does).</summary>
+        public const int RoomsLayer = 8;
+
         public static void Labyrinth()
         {
             GameObject paint = Make("LabyrinthPaintScriptObject");
             LabyrinthPaintScript paintScript = paint.AddComponent<LabyrinthPaintScript>();
             paintScript.roomSprite = Make("RoomSprite").AddComponent<SpriteRenderer>();
             paintScript.doorSprite = Make("DoorSprite").AddComponent<SpriteRenderer>();
+            paintScript.roomSprite.gameObject.layer = RoomsLayer;
+            paintScript.roomSprite.gameObject.AddComponent<Collider2D>();
             Engine.MakePrefab(paintScript.roomSprite.gameObject);
             Engine.MakePrefab(paintScript.doorSprite.gameObject);
 

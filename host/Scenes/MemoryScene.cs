@@ -24,7 +24,9 @@ namespace AudioGameHub.Host
             manager.maxPitch = 1.2f;
             manager.hurryUp = Clip("Memory/Memory_Hurry_Up");
 
+            MakeMainCamera();
             GameObject canvas = MakeUI("GameCanvas", null, 0, 0, 0, 0);
+            canvas.AddComponent<Canvas>().sortingOrder = -1;   // under the menu of a paused game
             manager.gameCanvas = canvas.AddComponent<CanvasScaler>();
             manager.gameCanvas.referenceResolution = new Vector2(1024, 768);
             GameObject boxes = MakeUI("Boxes", canvas, 0, 0, 0, 0);

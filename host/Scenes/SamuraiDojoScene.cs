@@ -61,7 +61,9 @@ namespace AudioGameHub.Host
         {
             SamuraiParts parts = new SamuraiParts();
             float w = Screen.width, h = Screen.height;
+            MakeMainCamera();
             GameObject canvas = MakeUI("Canvas", null, 0, 0, 0, 0);
+            canvas.AddComponent<Canvas>().sortingOrder = -1;   // under the menu of a paused game
 
             GameObject graphics = MakeUI("SamuraiGraphics", canvas, 0, 0, 0, 0);
             manager.graphic_4p_LL = MakeUI("Graphic_4p_LL", graphics, -w / 4, -h / 4, w / 2, h / 2).AddComponent<Image>();
