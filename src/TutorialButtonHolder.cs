@@ -10,7 +10,8 @@ public class TutorialButtonHolder : MonoBehaviour
     private Color normalColor = Color.white;
     private Color redColor = new Color(1f, 0f, 0f);
 
-    // Where the last mouse release ended: -1 nowhere, 0 left button, 1 centre button, 2 right button.
+    // The way the last drag went: 0 left, 2 right (the button it marked red); with no drag, 1 when released
+    // on the centre button; else -1.
     public int CheckSwipe()
     {
         if (!gameObject.activeInHierarchy)
@@ -18,15 +19,20 @@ public class TutorialButtonHolder : MonoBehaviour
             return -1;
         }
 
-        Vector2 mouse = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         for (int i = 0; i < buttons.Length; i++)
         {
-            RectTransform rect = buttons[i].GetComponent<RectTransform>();
-            Vector2 centre = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f) + rect.anchoredPosition;
-            if (Mathf.Abs(mouse.x - centre.x) <= rect.sizeDelta.x * 0.5f && Mathf.Abs(mouse.y - centre.y) <= rect.sizeDelta.y * 0.5f)
+            if (buttons[i].color == redColor)
             {
                 return i;
             }
+        }
+
+        Vector2 mouse = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+        RectTransform rect = buttons[1].GetComponent<RectTransform>();
+        Vector2 centre = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f) + rect.anchoredPosition;
+        if (Mathf.Abs(mouse.x - centre.x) <= rect.sizeDelta.x * 0.5f && Mathf.Abs(mouse.y - centre.y) <= rect.sizeDelta.y * 0.5f)
+        {
+            return 1;
         }
         return -1;
     }

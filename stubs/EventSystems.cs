@@ -1,14 +1,16 @@
 // Stand-in for UnityEngine.EventSystems (not Unity): the pointer interfaces, PointerEventData, and the
 // stand-in's pointer: like Unity's raycast it sends each event to one object, the one with the smallest
 // RectTransform holding the pointer (ties: the one created last) among active objects with a receiver.
-// Also OnMouseEnter/OnMouseExit for components that declare them, over their RectTransform.
+// Also OnMouseEnter/OnMouseExit for components that declare them, and OnPointerEnter, over their RectTransform.
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData
+    public class BaseEventData { }
+
+    public class PointerEventData : BaseEventData
     {
         public Vector2 position;
         public Vector2 pressPosition;
@@ -22,6 +24,34 @@ namespace UnityEngine.EventSystems
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+
+    public enum EventTriggerType { PointerEnter }
+
+    // Runs its PointerEnter entries' listeners when the pointer comes onto it.
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler
+    {
+        public class TriggerEvent
+        {
+            internal List<Action<BaseEventData>> listeners = new List<Action<BaseEventData>>();
+            public void AddListener(Action<BaseEventData> call) { listeners.Add(call); }
+        }
+
+        public class Entry
+        {
+            public EventTriggerType eventID;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            foreach (Entry entry in triggers.ToArray())
+                if (entry.eventID == EventTriggerType.PointerEnter)
+                    foreach (var l in entry.callback.listeners.ToArray()) l(eventData);
+        }
+    }
 
     internal static class PointerInput
     {
@@ -156,13 +186,19 @@ namespace UnityEngine.EventSystems
             {
                 if (!(c is MonoBehaviour b) || !b.isActiveAndEnabled) continue;
                 var t = c.GetType();
-                if (!Engine.HasMethod(t, "OnMouseEnter") && !Engine.HasMethod(t, "OnMouseExit")) continue;
+                if (!(c is IPointerEnterHandler) && !Engine.HasMethod(t, "OnMouseEnter") && !Engine.HasMethod(t, "OnMouseExit")) continue;
                 if (c.transform is RectTransform rt && rt.Contains(pos, out _)) over.Add(b);
             }
             foreach (var b in new List<Behaviour>(hovered))
                 if (!over.Contains(b)) { hovered.Remove(b); if (!b.destroyed) Engine.Call(b, "OnMouseExit"); }
             foreach (var b in over)
-                if (hovered.Add(b)) Engine.Call(b, "OnMouseEnter");
+            {
+                if (!hovered.Add(b)) continue;
+                Engine.Call(b, "OnMouseEnter");
+                if (!(b is IPointerEnterHandler h)) continue;
+                try { h.OnPointerEnter(new PointerEventData { position = pos, pressPosition = pos }); }
+                catch (Exception e) { Engine.Report(e, b.GetType().Name + ".PointerEnter"); }
+            }
         }
     }
 }

@@ -27,6 +27,14 @@ public class CalibrationTests
         return "click " + (Screen.width / 2 + p.x) + " " + (Screen.height / 2 + p.y);
     }
 
+    /// <summary>A finger sliding onto the object from 200 px below it.</summary>
+    static string SlideOnto(string name)
+    {
+        Vector2 p = GameObject.Find(name).GetComponent<RectTransform>().anchoredPosition;
+        float x = Screen.width / 2 + p.x, y = Screen.height / 2 + p.y;
+        return "swipe " + x + " " + (y - 200) + " " + x + " " + y;
+    }
+
     [Fact]
     public void FirstRunWalksFromLogoThroughEveryStepToMain()
     {
@@ -35,7 +43,8 @@ public class CalibrationTests
         Assert.Equal("Calibration", Engine.CurrentScene);
         int from = Engine.Log.Count;
 
-        TestKit.Type(ClickOn("BlindChecker"), "wait 8", "dclick 640 360", "wait 5", "key LeftArrow", "wait 3",
+        // The swipe step: a swipe to the left that starts and ends off the three buttons.
+        TestKit.Type(ClickOn("BlindChecker"), "wait 8", "dclick 640 360", "wait 5", "swipe 1200 360 800 360", "wait 3",
             "dclick 640 360", "wait 3", "dclick 72 648", "wait 6");
 
         InOrder(from, "analytics event Sight Check/Sighted", "text Thanks: Thanks!",
@@ -53,6 +62,27 @@ public class CalibrationTests
         SettingsManager.LoadSettings();
         Assert.False(SettingsManager.settings.firstTimePlaying);
         Assert.True(SettingsManager.settings.isSighted);
+    }
+
+    [Fact]
+    public void PhoneFirstRunFingerOntoTheSightCheckThenSwipeRight()
+    {
+        TestKit.Reset(TestKit.NewDataFolder());
+        Application.platform = RuntimePlatform.Android;
+        SceneManager.LoadScene("Logo");
+        TestKit.Type("wait 16.2");
+        Assert.Equal("Calibration", Engine.CurrentScene);
+        int from = Engine.Log.Count;
+
+        // The sight check lasts while Tutorial_Calibration_1a plays; the finger coming onto the button counts.
+        TestKit.Type(SlideOnto("BlindChecker"), "wait 8", "dclick 640 360", "wait 5", "swipe 100 360 500 360", "wait 3");
+
+        InOrder(from, "analytics event Sight Check/Sighted", "text Thanks: Thanks!", "play Tutorial_Swiping_Instructions ",
+            "play Button_Move", "play SwipeRight", "play Tutorial_Activating_Instructions ");
+        Assert.True(SettingsManager.settings.isSighted);
+        Assert.Empty(TestKit.Printed("Not Sighted"));
+        Assert.Empty(TestKit.Printed("_PC"));
+        TestKit.NoExceptions();
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // The Calibration scene: the first-run calibration tutorial.
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static AudioGameHub.Host.SceneKit;
 
@@ -97,11 +98,14 @@ namespace AudioGameHub.Host
             wrongCorner.SetActive(false);
             manager.wrongCorner = wrongCorner;
 
-            // The sight check: a pulsing button at a random place; clicked within 5 s, thanks and a smiley.
+            // The sight check: a pulsing button at a random place; clicked (on a phone, touched) within 5 s, thanks and a smiley.
             GameObject blindChecker = MakeUI("BlindChecker", canvas, 0, 0, 150, 150);
             blindChecker.AddComponent<Image>();
             blindChecker.AddComponent<BlindCheckAnim>();
             blindChecker.AddComponent<Button>().onClick.AddListener(manager.SightedClick);
+            EventTrigger.Entry sightedEnter = new EventTrigger.Entry { eventID = EventTriggerType.PointerEnter };
+            sightedEnter.callback.AddListener(data => manager.SightedEnter());
+            blindChecker.AddComponent<EventTrigger>().triggers.Add(sightedEnter);
             blindChecker.SetActive(false);
             manager.theBlindChecker = blindChecker;
             manager.thanksText = MakeUI("Thanks", canvas, 0, 0, 200, 50).AddComponent<Text>();
