@@ -31,6 +31,7 @@ public class Labyrinth : MonoBehaviour {
 
 	//Leaving the game keeps the labyrinth for Continue
 	public void Back(){
-		generator.SaveLabyrinth ((int)currentRoom.Position.x, (int)currentRoom.Position.y, endPosition);
+		if (!generator.isTutorial)
+			generator.SaveLabyrinth ((int)currentRoom.Position.x, (int)currentRoom.Position.y, endPosition);
 	}
 }

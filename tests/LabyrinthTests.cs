@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class LabyrinthTests
@@ -30,7 +29,7 @@ public class LabyrinthTests
     }
 
     [Fact]
-    public void NewGameGeneratesAConnectedLabyrinthThatContinueLoadsBack()
+    public void NewGameGeneratesAConnectedLabyrinthThatContinueLoadsBackAfterTheTutorial()
     {
         TestKit.ToMain();
         TestKit.Type("key RightArrow", "key RightArrow", "key RightArrow", "wait 1", "key Return", "wait 1", "key Return", "wait 1");
@@ -58,24 +57,21 @@ public class LabyrinthTests
 
         TestKit.Type("key Escape", "wait 2");
         Assert.Equal("Main", Engine.CurrentScene);
-        TestKit.Type("key LeftArrow", "wait 1", "key Return", "wait 1");   // Continue, before New game
+
+        // the menu's Tutorial, after Continue and New game: the centre and four rooms east, from the centre
+        TestKit.Type("key RightArrow", "key RightArrow", "wait 1", "key Return", "wait 1");
+        Assert.Equal("Labyrinth", Engine.CurrentScene);
+        Assert.Equal(new[] { "5,5 14 E", "6,5 14 EW", "7,5 13 EW", "8,5 12 EW", "9,5 11 W" }, Describe(Generator().getLabyrinth()));
+        Assert.Same(Generator().getLabyrinth()[5, 5], Manager().currentRoom);
+
+        // leaving the tutorial keeps the saved labyrinth: back at the menu's first entry, Continue
+        TestKit.Type("key Escape", "wait 2");
+        Assert.Equal("Main", Engine.CurrentScene);
+        TestKit.Type("key Return", "wait 1");
 
         Assert.Equal("Labyrinth", Engine.CurrentScene);
         Assert.Equal(before, Describe(Generator().getLabyrinth()));
         Assert.Equal(start.Position, Manager().currentRoom.Position);
-        TestKit.NoExceptions();
-    }
-
-    [Fact]
-    public void TheTutorialLabyrinthIsTheCentreAndFourRoomsEast()
-    {
-        TestKit.Boot(TestKit.NewDataFolder());
-        SettingsManager.settings.state = SettingsManager.GameState.TUTORIAL;
-        SceneManager.LoadScene("Labyrinth");
-        TestKit.Type("wait 0");
-
-        Assert.Equal(new[] { "5,5 14 E", "6,5 14 EW", "7,5 13 EW", "8,5 12 EW", "9,5 11 W" }, Describe(Generator().getLabyrinth()));
-        Assert.Same(Generator().getLabyrinth()[5, 5], Manager().currentRoom);
         TestKit.NoExceptions();
     }
 }

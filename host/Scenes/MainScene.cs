@@ -38,7 +38,7 @@ namespace AudioGameHub.Host
                     PlayersScreen("STPlayersMenu", "STMenu2"),
                     PlayersScreen("STPlayersMenu_PC", "STMenu2"),
                     GameMenu2("STMenu2", "SamuraiTournament"),
-                    MenuScreenPrefab("LabyrinthMenu", GameEntries("Labyrinth", 2)),
+                    MenuScreenPrefab("LabyrinthMenu", GameEntries("Labyrinth", 3)),
                     MenuScreenPrefab("SlotMachineMenu", GameEntries("SlotMachine", 2), Entry(ELEMENT_TYPE.SCREEN, "WinningsTable")),
                     WinningsTableScreenObject(),
                     SettingsScreen(),
