@@ -53,7 +53,7 @@ namespace UnityEngine
             building = 0; tick = 0; now = 0; FrameCount = 0; CurrentScene = null; QuitRequested = false;
             Time.time = 0; Time.deltaTime = FrameTime;
             Input.Reset(); PointerInput.Reset();
-            Random.InitState(Environment.TickCount);   // seeded anew at each start, as Unity does
+            Random.InitState(System.Random.Shared.Next());   // seeded anew at each start, as Unity does
             Screen.width = 1280; Screen.height = 720; Screen.sleepTimeout = 0;
             Application.platform = RuntimePlatform.WindowsPlayer;
             Cursor.lockState = CursorLockMode.None;

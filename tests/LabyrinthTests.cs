@@ -1,6 +1,7 @@
 // J14 labyrinth: the Labyrinth scene as the host builds it (generator, save, painter, manager), from its menu.
 using System.Collections.Generic;
 using System.Linq;
+using AudioGameHub.Host;
 using UnityEngine;
 using Xunit;
 
@@ -73,5 +74,23 @@ public class LabyrinthTests
         Assert.Equal(before, Describe(Generator().getLabyrinth()));
         Assert.Equal(start.Position, Manager().currentRoom.Position);
         TestKit.NoExceptions();
+    }
+
+    // The host's start: each one draws other random numbers, unless --seed N repeats a run.
+    [Fact]
+    public void EachStartGeneratesAnotherLabyrinthUnlessTheSeedIsGiven()
+    {
+        List<string> NewGame(params string[] options)
+        {
+            string data = TestKit.ToMain();
+            HostCommands.Boot(options.Concat(new[] { "--data", data }).ToArray());
+            TestKit.Type("click 640 360", "click 640 360", "click 640 360", "click 640 360", "click 640 360", "wait 1",
+                "key RightArrow", "key RightArrow", "key RightArrow", "wait 1", "key Return", "wait 1", "key Return", "wait 1");
+            Assert.Equal("Labyrinth", Engine.CurrentScene);
+            return Describe(Generator().getLabyrinth());
+        }
+
+        Assert.Equal(NewGame("--seed", "3"), NewGame("--seed", "3"));
+        Assert.NotEqual(NewGame(), NewGame());
     }
 }
