@@ -129,8 +129,6 @@ public class Element : MonoBehaviour
 
             case ELEMENT_TYPE.VISIBILITY:
                 SettingsManager.settings.visible = !SettingsManager.settings.visible;
-                if (SettingsManager.settings.visible && ScreenManager.Instance().inGame)
-                    VisibleBonusManager.CancelBonus(ScreenManager.Instance().currentGame);
                 SettingsManager.SaveSettings();
                 break;
 

@@ -18,9 +18,8 @@ public abstract class ISamurai : MonoBehaviour, ISkipper
     public Text playerLL, playerLR, playerUL, playerUR;
     public GameObject clickArea, clickArea_2p;
 
-    // On PC with two players: left and right; with four: the keyboard's corners for the screen's corners.
+    // On PC with two players: left and right.
     static readonly KeyCode[] twoPlayerKeys = { KeyCode.A, KeyCode.L };
-    static readonly KeyCode[] fourPlayerKeys = { KeyCode.Q, KeyCode.P, KeyCode.Z, KeyCode.M };
 
     static readonly Color normalColor = Color.white;
     static readonly Color pressedColor = new Color(1f, 0.5f, 0.5f, 1f);
@@ -97,7 +96,7 @@ public abstract class ISamurai : MonoBehaviour, ISkipper
         return new Image[0];
     }
 
-    // One player: the mouse button and Space. On PC with two or four players: one key a player (the click
+    // One player: the mouse button and Space. On PC with two players: one key a player (the click
     // areas' SamuraiClick set them back to Null).
     protected void CheckInput()
     {
@@ -110,9 +109,9 @@ public abstract class ISamurai : MonoBehaviour, ISkipper
             else
                 playerOne = PlayerInput.Null;
         }
-        else if (isPC)
+        else if (isPC && numPlayer == 2)
         {
-            KeyCode[] keys = numPlayer == 2 ? twoPlayerKeys : fourPlayerKeys;
+            KeyCode[] keys = twoPlayerKeys;
             for (int i = 0; i < keys.Length; i++)
             {
                 if (colorState[i] == ColorState.Out)

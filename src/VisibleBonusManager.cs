@@ -10,23 +10,4 @@ public static class VisibleBonusManager
     public static void ResetBonus(SaveLoadManager.Games game) {
         VisibleBonusFlag[(int)game] = true;
     }
-
-    // Visual aids turned on during a game (its scene name): that game loses its bonus (saved with the game's next save).
-    public static void CancelBonus(string gameName) {
-        SaveLoadManager.Games game;
-        switch (gameName) {
-            case "Memory":
-                game = SaveLoadManager.Games.MEMORY;
-                break;
-            case "SamuraiDojo":
-                game = SaveLoadManager.Games.SAMURAI_DOJO;
-                break;
-            case "SamuraiTournament":
-                game = SaveLoadManager.Games.SAMURAI_TOURNAMENT;
-                break;
-            default:
-                return;
-        }
-        VisibleBonusFlag[(int)game] = false;
-    }
 }

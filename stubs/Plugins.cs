@@ -1,29 +1,19 @@
 // Stand-ins for outside code that is not Unity's engine (not the real products):
-// the Google Analytics for Unity plugin (records and prints each hit, sends nothing),
+// the Google Analytics for Unity plugin (prints each hit, sends nothing),
 // Cryptography.AES (real AES through System.Security.Cryptography), the empty namespaces
 // Stores and UnityEngine.Purchasing that src/ only names in `using` directives.
 using System;
-using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
 
 public class GoogleAnalyticsV3 : MonoBehaviour
 {
-    /// <summary>Every hit, e.g. "session start", "screen Main Menu", "event Calibration/Sighted".</summary>
-    public List<string> hits = new List<string>();
-
     public void StartSession() { Hit("session start"); }
     public void LogScreen(AppViewHitBuilder builder) { Hit("screen " + builder.screenName); }
     public void LogEvent(EventHitBuilder builder) { Hit("event " + builder.eventCategory + "/" + builder.eventAction); }
 
-    internal override void AfterClone(Func<object, object> remap) { base.AfterClone(remap); hits = new List<string>(); }
-
-    void Hit(string hit)
-    {
-        hits.Add(hit);
-        Engine.Print("analytics " + hit);
-    }
+    void Hit(string hit) { Engine.Print("analytics " + hit); }
 }
 
 public class AppViewHitBuilder
@@ -55,19 +45,6 @@ namespace Cryptography
                 aes.IV.CopyTo(all, 0);
                 cipher.CopyTo(all, aes.IV.Length);
                 return Convert.ToBase64String(all);
-            }
-        }
-
-        /// <summary>The inverse of Encrypt.</summary>
-        public static string Decrypt(string base64, string key)
-        {
-            byte[] all = Convert.FromBase64String(base64);
-            using (var aes = Aes.Create())
-            {
-                aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes(key));
-                var iv = new byte[16];
-                Array.Copy(all, iv, 16);
-                return Encoding.UTF8.GetString(aes.DecryptCbc(new ReadOnlySpan<byte>(all, 16, all.Length - 16), iv));
             }
         }
     }

@@ -58,7 +58,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
-        A = 97, C = 99, I = 105, L = 108, M = 109, P = 112, Q = 113, S = 115, U = 117, V = 118, Z = 122,
+        A = 97, C = 99, I = 105, L = 108, S = 115, U = 117, V = 118,
         UpArrow = 273, DownArrow, RightArrow, LeftArrow,
     }
 
@@ -207,15 +207,11 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
     }
 
+    /// <summary>Takes the triggers and bools the scripts set; nothing is animated.</summary>
     public class Animator : Behaviour
     {
-        /// <summary>Every SetTrigger/SetBool, e.g. "trigger activate", "bool isSpeaking true".</summary>
-        public List<string> calls = new List<string>();
-
-        public void SetTrigger(string name) { calls.Add("trigger " + name); }
-        public void SetBool(string name, bool value) { calls.Add("bool " + name + " " + (value ? "true" : "false")); }
-
-        internal override void AfterClone(Func<object, object> remap) { base.AfterClone(remap); calls = new List<string>(); }
+        public void SetTrigger(string name) { }
+        public void SetBool(string name, bool value) { }
     }
 
     public class SpriteRenderer : Component
@@ -241,7 +237,6 @@ namespace UnityEngine
     {
         public int value;
         public static implicit operator int(LayerMask mask) { return mask.value; }
-        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
     }
 
     public struct RaycastHit2D

@@ -30,10 +30,7 @@ namespace UnityEngine.UI
         }
     }
 
-
-    public class Selectable : MonoBehaviour { }
-
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : MonoBehaviour, IPointerClickHandler
     {
         public class ButtonClickedEvent
         {

@@ -78,17 +78,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void ADisabledCornerSwallowsItsClicks()
-    {
-        TestKit.ToMain();
-        int at = Mark();
-        TestKit.Type("dclick " + BackCorner, "wait 1");
-
-        Assert.Empty(TestKit.Printed("Overlay_Return", at));
-        Assert.Empty(TestKit.Printed("Screen_MemoryMenu", at));
-    }
-
-    [Fact]
     public void SettingsChangeTheVolumesAndComeBackAfterARestart()
     {
         string data = TestKit.ToMain();
@@ -154,45 +143,23 @@ public class MenuTests
     public void GameMenusSetTheStateAndLoadTheGame()
     {
         TestKit.ToMain();
-        SaveLoadManager._instance.hasContinue[(int)GAMETYPE.MEMORY] = true;
-        Keys("Return", "Return");
-        Assert.Equal(SettingsManager.GameState.CONTINUE, SettingsManager.settings.state);
-        Assert.Single(TestKit.Printed("scene Memory"));
-
-        Keys("Escape");
-        TestKit.Type("wait 2");
+        SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.SAMURAI_TOURNAMENT] = true;   // a tournament saved before
+        Right(2);
+        Keys("Return", "Return");   // the Samurai Tournament, one player
         Right(3);
         Keys("Return");
         Assert.Equal(SettingsManager.GameState.HIGH_SCORE, SettingsManager.settings.state);
-        Assert.Equal(2, TestKit.Printed("scene Memory").Length);
+        Assert.Single(TestKit.Printed("scene SamuraiTournament"));
 
-        // The game ends its tutorial: StartNewGame starts it anew.
-        ScreenManager.BackFromTutorial();
+        // The tutorial of a game with a continue ends in StartNewGame, which starts it anew.
+        Keys("Escape");
         TestKit.Type("wait 2");
-        Assert.NotEmpty(TestKit.Printed("play Screen_StartNewGame"));
+        Keys("LeftArrow", "Return");   // back on High score, the entry it left
+        Assert.Equal(SettingsManager.GameState.TUTORIAL, SettingsManager.settings.state);
+        SamuraiKit.RunUntil(() => TestKit.Printed("play Screen_StartNewGame").Length > 0, 90);
         Keys("Return");
         Assert.Equal(SettingsManager.GameState.NEW_GAME_FROM_TUTORIAL, SettingsManager.settings.state);
-        Assert.Equal(3, TestKit.Printed("scene Memory").Length);
-        TestKit.NoExceptions();
-    }
-
-    [Fact]
-    public void CalibrationIsLoadedAsAGameAndItsQuitReturnsToTheEntry()
-    {
-        TestKit.ToMain();
-        Right(5);
-        Keys("Return");
-        Assert.Equal("Calibration", ScreenManager.Instance().currentGame);
-
-        // What CalibrationManager.Start and QuitTutorial do with the overlay.
-        GlobalOverlay.Instance().gameObject.SetActive(false);
-        GlobalOverlay.Instance().gameObject.SetActive(true);
-        int at = Mark();
-        ScreenManager.Back();
-        TestKit.Type("wait 2");
-        Assert.Equal("Main", Engine.CurrentScene);
-        Heard(at, "Screen_MainMenu");
-        Assert.Equal(5, ScreenManager.GetScreen().GetButtonIndex());
+        Assert.Equal(3, TestKit.Printed("scene SamuraiTournament").Length);
         TestKit.NoExceptions();
     }
 

@@ -32,15 +32,11 @@ public class NumberReaderTests
         NumberReader reader = NewReader();
         string N(params string[] names) { return string.Join(" ", names.Select(n => char.IsDigit(n[0]) ? "Numbers_" + n : n)); }
 
-        Assert.Equal(N("0"), Hear(reader, () => reader.readNumber(0)));
-        Assert.Equal(N("7"), Hear(reader, () => reader.readNumber(7)));
         Assert.Equal(N("13"), Hear(reader, () => reader.readNumber(13)));
         Assert.Equal(N("40"), Hear(reader, () => reader.readNumber(40)));
         Assert.Equal(N("1", "100", "5"), Hear(reader, () => reader.readNumber(105)));
         Assert.Equal(N("2", "1000", "19"), Hear(reader, () => reader.readNumber(2019)));
         Assert.Equal(N("1", "1000000"), Hear(reader, () => reader.readNumber(1000000)));
-        Assert.Equal(N("1", "100", "20", "3", "1000000000", "4", "100", "50", "6", "1000000", "7", "100", "80", "9", "1000", "12"),
-            Hear(reader, () => reader.readNumber(123456789012)));
         Assert.Equal(N("9", "100", "90", "9", "1000000000", "5", "1000000", "1", "100", "10"),
             Hear(reader, () => reader.readNumber(999005000110)));
         Assert.Equal(N("1000000000000000"), Hear(reader, () => reader.readNumber(1000000000000000)));

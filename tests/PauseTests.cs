@@ -5,7 +5,7 @@ using Xunit;
 public class PauseTests
 {
     [Fact]
-    public void SettingsPausesTheGameBackResumesAndRepeatsInfoSpeaksAndVisibilityCancelsTheBonus()
+    public void SettingsPausesTheGameBackResumesAndRepeatsInfoSpeaksAndVisibilityToggles()
     {
         TestKit.ToMain();
         MemoryGameManager game = MemoryTests.NewGame();
@@ -37,7 +37,6 @@ public class PauseTests
 
         TestKit.Type("key V", "wait 1");
         Assert.True(SettingsManager.settings.visible);
-        Assert.False(VisibleBonusManager.VisibleBonusFlag[6]);
         TestKit.NoExceptions();
     }
 }

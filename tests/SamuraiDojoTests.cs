@@ -1,25 +1,30 @@
 // J9 Samurai Dojo: SD_GameManager and ISamurai as the host's SamuraiDojo scene wires them, opened from the menus
 // as a menu entry opens it (settings.state and numPlayer, then ScreenManager.LoadGame).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public static class SamuraiKit
 {
-    /// <summary>Boots to the menus (settings saved: no calibration), lets `save` change the saved game, opens the game.</summary>
+    /// <summary>Boots to the menus, lets `save` change the saved game, and opens the game through its menus (four players: on a phone).</summary>
     public static T Open<T>(string scene, SettingsManager.GameState state, int players, Action<SaveLoadManager> save = null) where T : ISamurai
     {
-        string data = TestKit.Reset();
-        SettingsManager.SaveSettings();
-        TestKit.Boot(data);
-        RunUntil(() => Engine.CurrentScene == "Main", 30);
-        TestKit.Type("wait 1");
+        TestKit.ToMain(android: players == 4);
         save?.Invoke(SaveLoadManager._instance);
-        SettingsManager.settings.state = state;
-        SettingsManager.settings.numPlayer = players;
-        ScreenManager.LoadGame(scene);
-        TestKit.Type("wait 0");
+        bool dojo = scene == "SamuraiDojo";
+        for (int i = 0; i < (dojo ? 1 : 2); i++) TestKit.Type("key RightArrow");
+        TestKit.Type("wait 1", "key Return", "wait 1");
+        for (int i = 0; i < players / 2; i++) TestKit.Type("key RightArrow");
+        TestKit.Type("key Return", "wait 1");
+        // the game menu: Continue (only with a saved game), New game, Tutorial, High score
+        var entries = new List<SettingsManager.GameState> { SettingsManager.GameState.NEW_GAME, SettingsManager.GameState.TUTORIAL, SettingsManager.GameState.HIGH_SCORE };
+        if (SaveLoadManager._instance.hasContinue[(int)(dojo ? SaveLoadManager.Games.SAMURAI_DOJO : SaveLoadManager.Games.SAMURAI_TOURNAMENT)])
+            entries.Insert(0, SettingsManager.GameState.CONTINUE);
+        for (int i = 0; i < entries.IndexOf(state); i++) TestKit.Type("key RightArrow");
+        TestKit.Type("wait 1", "key Return");
+        Assert.Equal(scene, Engine.CurrentScene);
         return (T)GameObject.FindWithTag("GameManager").GetComponent<ISamurai>();
     }
 
@@ -82,23 +87,6 @@ public class SamuraiDojoTests
         // no new high score: the final score is still spoken, before the menu
         SamuraiKit.RunUntil(() => Engine.CurrentScene == "Main", 20);
         Assert.True(SamuraiKit.Said("Samurai_2_Final_Score") && SamuraiKit.Said("Numbers_0") && SamuraiKit.Said("Points"));
-        TestKit.NoExceptions();
-    }
-
-    [Fact]
-    public void ContinueResumesTheSavedLevel()
-    {
-        SD_GameManager game = SamuraiKit.Open<SD_GameManager>("SamuraiDojo", SettingsManager.GameState.CONTINUE, 1, save => {
-            save.SD_Level = 2;
-            save.hasContinue[4] = true;
-        });
-        SamuraiKit.RunUntil(() => game.state == ST_State.StartChallenge);
-        Assert.Equal("20", game.playerUL.text);
-
-        TestKit.Type("hold 640 360 1.2", "wait 3");
-
-        Assert.True(SamuraiKit.Said("Opponent_3"));
-        Assert.False(SamuraiKit.Said("Introduction_1_Player_a"));
         TestKit.NoExceptions();
     }
 

@@ -64,10 +64,11 @@ public class SamuraiTournamentTests
         ST_GameManager game = SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.NEW_GAME, 4);
         SamuraiKit.RunUntil(() => game.state == ST_State.StartChallenge);
         TestKit.Type("hold 300 500 1.2");
-        foreach (string key in new[] { "Q", "Q", "P", "P", "Z", "Z" })
+        // taps in the upper left, upper right and lower left quarters
+        foreach (string tap in new[] { "320 540", "320 540", "960 540", "960 540", "320 180", "320 180" })
         {
             SamuraiKit.RunUntil(() => game.state == ST_State.DuelTimeEarly);
-            TestKit.Type("key " + key);
+            TestKit.Type("click " + tap);
         }
         Assert.Equal("OUT", game.playerUL.text);
         Assert.False(game.fourPlayerClickArea[0].activeSelf);

@@ -1,7 +1,10 @@
 // J11 saving: SaveLoadManager (built by Logo) writes scores, flags and progress, a new run reads them back,
 // and U in a menu posts the scores, encrypted and escaped, through Application.OpenURL.
+using System;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -16,7 +19,11 @@ public class SavingTests
         string prefix = "url http://www.scoreboard.example/highscores/savehighscore/?scores=";
         Assert.Contains(prefix, url);
         string escaped = url.Substring(url.IndexOf(prefix) + prefix.Length);
-        return Cryptography.AES.Decrypt(WebUtility.UrlDecode(escaped), "YOUR_ENCRYPTION_KEY");
+        // AES-256-CBC, key = SHA-256 of the key string, the IV before the cipher text, Base64
+        byte[] all = Convert.FromBase64String(WebUtility.UrlDecode(escaped));
+        using Aes aes = Aes.Create();
+        aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes("YOUR_ENCRYPTION_KEY"));
+        return Encoding.UTF8.GetString(aes.DecryptCbc(all.AsSpan(16), all.AsSpan(0, 16)));
     }
 
     [Fact]

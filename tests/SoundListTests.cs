@@ -1,4 +1,4 @@
-// J17 sound lists: each scene's sound manager and NumberReader filled by their own ImportAudioFile from Data.
+// J17 sound lists: each scene's sound manager filled by its own ImportAudioFile from Data, and the NumberReader (one list for all).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,7 +14,7 @@ public class SoundListTests
     {
         TestKit.Reset();
         UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
-        foreach (string tag in new[] { "SoundManager", "NumberReader" })
+        foreach (string tag in scene == "Calibration" ? new[] { "SoundManager", "NumberReader" } : new[] { "SoundManager" })
         {
             MonoBehaviour holder = GameObject.FindWithTag(tag).GetComponents<MonoBehaviour>().Single();
             foreach (var field in holder.GetType().GetFields().Where(f => f.FieldType == typeof(AudioClip) || f.FieldType == typeof(AudioClip[])))

@@ -11,10 +11,11 @@ using Xunit;
 
 public static class TestKit
 {
-    /// <summary>Resets the engine with an empty data folder (a first run) unless one is given, and registers the host's scenes.</summary>
+    /// <summary>Resets the engine and the settings with an empty data folder (a first run) unless one is given, and registers the host's scenes.</summary>
     public static string Reset(string dataFolder = null)
     {
         Engine.Reset();
+        SettingsManager.settings = new SettingsManager.Settings();
         Engine.Output = null;
         Application.persistentDataPath = dataFolder ?? NewDataFolder();
         Scenes.RegisterAll();

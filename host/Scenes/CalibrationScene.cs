@@ -18,21 +18,6 @@ namespace AudioGameHub.Host
             Vector2[] corners = { new Vector2(-cx, cy), new Vector2(cx, cy), new Vector2(-cx, -cy), new Vector2(cx, -cy) };
             string[] cornerNames = { "Return", "Info", "Vis", "Settings" };
 
-            // Persistent objects Logo builds; here only when the scene is loaded without them.
-            if (GameObject.FindWithTag("GAv3") == null)
-            {
-                GameObject analytics = Make("GAv3", null, "GAv3");
-                analytics.AddComponent<GoogleAnalyticsV3>();
-                analytics.AddComponent<GA>();
-            }
-            if (BorderAnimation._instance == null)
-            {
-                GameObject borderCanvas = MakeUI("BorderCanvas", null, 0, 0, 0, 0);
-                GameObject border = MakeUI("BorderAnimation", borderCanvas, 0, 0, 100, 100);
-                border.AddComponent<Animator>();
-                border.AddComponent<BorderAnimation>().parentCanvas = borderCanvas;
-            }
-
             // Sounds: the tutorial's voice clips and the number reader, each filled from its Data xml.
             GameObject soundManager = Make("TutorialSounds", null, "SoundManager");
             soundManager.AddComponent<TutorialSounds>().ImportAudioFile();
