@@ -37,10 +37,11 @@ namespace UnityEngine
         static long serials;
         static int tick;              // counts the phases of the frames, for coroutines' waits
         static double now;            // game time, exact
+        static long scheduled;        // counts the WaitForSeconds and Invokes scheduled, for their order
 
         enum Phase { Coroutines, Fixed, EndOfFrame }
 
-        class InvokeEntry { public MonoBehaviour owner; public string name; public double due; public float rate; public bool done; }
+        class InvokeEntry { public MonoBehaviour owner; public string name; public double due; public float rate; public bool done; public long order; }
 
         // ---------------------------------------------------------------- set-up
 
@@ -50,7 +51,7 @@ namespace UnityEngine
             foreach (var go in objects) MarkDestroyed(go);
             objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); scenes.Clear();
             Exceptions.Clear(); Log.Clear();
-            building = 0; tick = 0; now = 0; FrameCount = 0; CurrentScene = null; QuitRequested = false;
+            building = 0; tick = 0; now = 0; scheduled = 0; FrameCount = 0; CurrentScene = null; QuitRequested = false;
             Time.time = 0; Time.deltaTime = FrameTime;
             Input.Reset(); PointerInput.Reset();
             Random.InitState(System.Random.Shared.Next());   // seeded anew at each start, as Unity does
@@ -120,7 +121,7 @@ namespace UnityEngine
 
             foreach (var b in Behaviours().FindAll(Runs)) if (Runs(b)) { EnsureStarted(b); Call(b, "Update"); }
             RunCoroutines(Phase.Coroutines);
-            RunInvokes();
+            RunTimed();
 
             RunCoroutines(Phase.EndOfFrame);
             Input.EndFrame();
@@ -498,7 +499,7 @@ namespace UnityEngine
                 co.wait = y;
                 co.waitFrame = FrameCount;
                 co.waitTick = tick;
-                if (y is WaitForSeconds w) co.resumeAt = now + w.seconds;
+                if (y is WaitForSeconds w) { co.resumeAt = now + w.seconds; co.order = ++scheduled; }
                 return;
             }
         }
@@ -526,8 +527,7 @@ namespace UnityEngine
             {
                 case WaitForEndOfFrame _: return phase == Phase.EndOfFrame;
                 case WaitForFixedUpdate _: return phase == Phase.Fixed;
-                // as in Unity, on the first frame past its time
-                case WaitForSeconds _: return phase == Phase.Coroutines && co.waitFrame < FrameCount && now > co.resumeAt + 1e-6;
+                case WaitForSeconds _: return false;   // RunTimed resumes it
                 case AsyncOperation op: return phase == Phase.Coroutines && op.isDone;
                 case Coroutine other: return phase == Phase.Coroutines && other.done;
                 default: return phase == Phase.Coroutines && co.waitFrame < FrameCount;
@@ -538,7 +538,7 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour owner, string name, float time, float rate)
         {
-            invokes.Add(new InvokeEntry { owner = owner, name = name, due = now + time, rate = rate });
+            invokes.Add(new InvokeEntry { owner = owner, name = name, due = now + time, rate = rate, order = ++scheduled });
         }
 
         internal static void CancelInvokes(MonoBehaviour owner, string name)
@@ -547,17 +547,42 @@ namespace UnityEngine
             invokes.RemoveAll(e => e.done);
         }
 
-        static void RunInvokes()
+        // As Unity's delayed calls: the WaitForSeconds that have ended and the Invokes that have fallen due, in the
+        // order of their times, ties in the order they were scheduled. As a real clip is not a whole number of frames,
+        // in Unity a wait ends a fraction of a frame past its time: what was scheduled to the same time later comes later.
+        static void RunTimed()
         {
-            foreach (var e in invokes.ToArray())
+            var ran = new HashSet<object>();
+            while (true)
             {
-                if (e.done || e.owner.destroyed || now + 1e-6 < e.due) continue;
-                if (e.rate > 0) e.due += e.rate;
-                else { e.done = true; invokes.Remove(e); }
-                if (FindMethod(e.owner.GetType(), e.name) == null)
-                    Print("error Invoke: " + e.owner.GetType().Name + "." + e.name + " not found");
-                else Call(e.owner, e.name);
+                object next = null;
+                double at = 0;
+                long order = 0;
+                foreach (var co in coroutines)
+                    if (!ran.Contains(co) && !co.done && !co.owner.destroyed && co.owner.gameObject.live && co.wait is WaitForSeconds
+                        && co.waitFrame < FrameCount && now + 1e-6 >= co.resumeAt && (next == null || Earlier(co.resumeAt, co.order, at, order)))
+                    { next = co; at = co.resumeAt; order = co.order; }
+                foreach (var e in invokes)
+                    if (!ran.Contains(e) && !e.done && !e.owner.destroyed && now + 1e-6 >= e.due && (next == null || Earlier(e.due, e.order, at, order)))
+                    { next = e; at = e.due; order = e.order; }
+                if (next == null) return;
+                ran.Add(next);
+                if (next is Coroutine c) Advance(c); else RunInvoke((InvokeEntry)next);
             }
+        }
+
+        static bool Earlier(double time, long order, double otherTime, long otherOrder)
+        {
+            return time < otherTime - 1e-6 || (time <= otherTime + 1e-6 && order < otherOrder);
+        }
+
+        static void RunInvoke(InvokeEntry e)
+        {
+            if (e.rate > 0) { e.due += e.rate; e.order = ++scheduled; }
+            else { e.done = true; invokes.Remove(e); }
+            if (FindMethod(e.owner.GetType(), e.name) == null)
+                Print("error Invoke: " + e.owner.GetType().Name + "." + e.name + " not found");
+            else Call(e.owner, e.name);
         }
 
         // ---------------------------------------------------------------- Camera.main

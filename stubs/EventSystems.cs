@@ -196,7 +196,9 @@ namespace UnityEngine.EventSystems
             if (!mouseKnown) return;
             Vector2 pos = Input.mousePosition;
             var over = new HashSet<Behaviour>();
-            foreach (var c in Engine.LiveComponents())
+            // A phone has no pointer between touches: only a finger that is down is over anything.
+            bool touch = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+            if (!touch || pressed) foreach (var c in Engine.LiveComponents())
             {
                 if (!(c is MonoBehaviour b) || !b.isActiveAndEnabled) continue;
                 var t = c.GetType();

@@ -194,6 +194,7 @@ namespace UnityEngine
         internal object wait;
         internal int waitFrame, waitTick;
         internal double resumeAt;
+        internal long order;
         internal bool done;
         internal Coroutine() { }
     }

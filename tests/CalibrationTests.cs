@@ -67,10 +67,16 @@ public class CalibrationTests
     [Fact]
     public void PhoneFirstRunFingerOntoTheSightCheckThenSwipeRight()
     {
-        TestKit.Reset(TestKit.NewDataFolder());
-        Application.platform = RuntimePlatform.Android;
-        SceneManager.LoadScene("Logo");
-        TestKit.Type("wait 16.5");
+        // Untouched, the sight check ends after its 5 s, though with seed 5 its button appears under the
+        // host's pointer in the middle of the screen: on a phone that is no finger.
+        HostCommands.Boot("--android", "--seed", "5", "--data", TestKit.Reset());
+        TestKit.Type("wait 22");
+        Assert.Single(TestKit.Printed("analytics event Sight Check/Not Sighted"));
+        Assert.Empty(TestKit.Printed("Sight Check/Sighted"));
+        Assert.False(SettingsManager.settings.isSighted);
+
+        HostCommands.Boot("--android", "--data", TestKit.Reset());
+        TestKit.Type("wait 16.4");
         Assert.Equal("Calibration", Engine.CurrentScene);
         int from = Engine.Log.Count;
 

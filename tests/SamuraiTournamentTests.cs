@@ -59,6 +59,28 @@ public class SamuraiTournamentTests
     }
 
     [Fact]
+    public void TwoPlayersOnPcTheRightKeyWinsThreeRoundsEachScoreReadToItsEnd()
+    {
+        ST_GameManager game = SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.NEW_GAME, 2);
+        TestKit.Type("wait 3", "hold 320 360 1.2");
+        string[] ends = { "Point_", "Points ", "Points " };
+        for (int round = 1; round <= 3; round++)
+        {
+            SamuraiKit.RunUntil(() => game.state == ST_State.DuelTime);
+            int from = Engine.Log.Count;
+            TestKit.Type("key L");
+            SamuraiKit.RunUntil(() => SamuraiKit.Said("Round", from) || SamuraiKit.Said("Well_Done_", from));
+            // the reading after the round ends with the right player's score, then what comes next
+            string[] read = TestKit.Printed("(NumberReader)", from);
+            Assert.Contains("play You_Have ", read[read.Length - 4]);
+            Assert.Contains("play Numbers_" + round + " ", read[read.Length - 3]);
+            Assert.Contains("play " + ends[round - 1], read[read.Length - 2]);
+        }
+        Assert.Equal("3", game.playerLR.text);
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
     public void FourPlayersPressingTooEarlyGoOutAndTheLastOneWins()
     {
         ST_GameManager game = SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.NEW_GAME, 4);
