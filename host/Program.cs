@@ -50,7 +50,10 @@ namespace AudioGameHub.Host
             {
                 switch (args[i])
                 {
-                    case "--seed": UnityEngine.Random.InitState(int.Parse(Value(args, ++i), CultureInfo.InvariantCulture)); break;
+                    case "--seed":
+                        if (!int.TryParse(Value(args, ++i), NumberStyles.Integer, CultureInfo.InvariantCulture, out int seed))
+                            throw new ArgumentException("option --seed needs a whole number (options: --seed N, --android, --portrait, --data DIR)");
+                        UnityEngine.Random.InitState(seed); break;
                     case "--android": Application.platform = RuntimePlatform.Android; break;
                     case "--portrait": Screen.width = 720; Screen.height = 1280; break;
                     case "--data": data = Value(args, ++i); break;
