@@ -99,10 +99,10 @@ public class ArcherySoundManager : MonoBehaviour {
         {
             TextAsset _XmlDataFile = (TextAsset)Resources.Load("Data/" + XML);
             XmlReader reader = XmlReader.Create(new StringReader(_XmlDataFile.text));
-            while (reader.Read())
+            while (!reader.EOF)
             {
                
-                // only element nodes name a sound
+                // only element nodes name a sound; ReadInnerXml moves on to the next node itself, so only the others read on
                 if (reader.NodeType == XmlNodeType.Element)
                 {
                     switch (reader.Name)
@@ -282,6 +282,18 @@ public class ArcherySoundManager : MonoBehaviour {
                         case "bow_release_04":
                             bow_release_04 = (AudioClip)Resources.Load("Audio/" + reader.ReadInnerXml());
                             break;
+                        case "bow_release_05":
+                            bow_release_05 = (AudioClip)Resources.Load("Audio/" + reader.ReadInnerXml());
+                            break;
+                        case "Archery_Point":
+                            Archery_Point = (AudioClip)Resources.Load("Audio/" + reader.ReadInnerXml());
+                            break;
+                        case "skipSound":
+                            skipSound = (AudioClip)Resources.Load("Audio/" + reader.ReadInnerXml());
+                            break;
+                        case "Archery_3_Shots_Left":
+                            Archery_3_Shots_Left = (AudioClip)Resources.Load("Audio/" + reader.ReadInnerXml());
+                            break;
                         case "bow_cancel_01":
                             bow_cancel_01 = (AudioClip)Resources.Load("Audio/" + reader.ReadInnerXml());
                             break;
@@ -294,8 +306,13 @@ public class ArcherySoundManager : MonoBehaviour {
                         case "bow_cancel_04":
                             bow_cancel_04 = (AudioClip)Resources.Load("Audio/" + reader.ReadInnerXml());
                             break;
+                        default:
+                            reader.Read();
+                            break;
                     }
                 }
+                else
+                    reader.Read();
             
 
             }

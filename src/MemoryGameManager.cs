@@ -588,7 +588,7 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
                 reader.readNumber(numTries);
                 reader.addToQueue(sounds.Memory_Tries);
                 //add score
-                totalScore += (totalNumTries[level] * 4 - numTries * 2) * (totalNumTries[level] * 4 - numTries * 2);
+                totalScore += System.Math.Max(0, totalNumTries[level] * 4 - numTries * 2) * System.Math.Max(0, totalNumTries[level] * 4 - numTries * 2);
                 reader.startReading();
                 level++;
                 if (level == boxManagers.Length) {
@@ -697,6 +697,7 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
     }
 
     void readTime(float timeTaken) {
+        timeTaken = Mathf.RoundToInt(timeTaken);
         if (getMins(timeTaken) != 0) {
             reader.readNumber(getMins(timeTaken));
             if (getMins(timeTaken) == 1)

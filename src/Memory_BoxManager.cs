@@ -50,7 +50,7 @@ public class Memory_BoxManager : MonoBehaviour
 
 		for (int i = 0; i < boxes.Length; i++) {
 			MemoryGameManager.Animal tmp = boxes[i].animalStored;
-			int r = Random.Range(i, boxes.Length-1);
+			int r = Random.Range(i, boxes.Length);
 			boxes[i].animalStored = boxes[r].animalStored;
 			boxes[r].animalStored = tmp;
 		}

@@ -40,6 +40,7 @@ public class PauseManager : MonoBehaviour
             }
             AudioManager.WipeQueue(SOURCE_QUEUE.MENU);
             AudioManager.WipeQueue(SOURCE_QUEUE.EFFECTS);
+            _instance.StopAllCoroutines();
             _instance.StartCoroutine(_instance.screenFade());
         }
     }

@@ -383,7 +383,7 @@ public class RandomGeneratorScript : MonoBehaviour {
 		labyrinth = fillFromUpperLeft(labyrinth);
 		fillUpTries++;
 
-		if (checkStartingPoints (labyrinth).Count > 3 || fillUpTries < 5) {
+		if (checkStartingPoints (labyrinth).Count > 3 || fillUpTries >= 5) {
 			fillUp = false;
 		}
 		return labyrinth;

@@ -88,6 +88,20 @@ public class MemoryTests
     }
 
     [Fact]
+    public void ALevelClearedWithMoreThanTwiceTheExpectedTriesAddsNoPoints()
+    {
+        TestKit.ToMain();
+        MemoryGameManager game = NewGame();
+        Memory_Box[] boxes = game.boxManagers[0].boxes;
+        Memory_Box other = boxes.First(b => b.animalStored != boxes[0].animalStored);
+        for (int i = 0; i < 11; i++) { Open(boxes[0]); Open(other); }   // with the three pairs 14 tries, the expected being 6
+        ClearLevel(game, 0);
+        Assert.True(game.boxManagers[1].gameObject.activeSelf);
+        Assert.Equal(0, SaveLoadManager._instance.Memory_totalScore);
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
     public void WinningTheLastLevelWithoutANewHighScoreEndsTheGameAndGoesBack()
     {
         TestKit.ToMain();
