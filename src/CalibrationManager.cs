@@ -276,7 +276,9 @@ public class CalibrationManager : MonoBehaviour, ISkipper {
 			break;
 
 			case TutorialState.CALIBRATION:
-				StopCoroutine(SpawnButton());
+				if(spawnButtonRoutine != null) {
+					StopCoroutine(spawnButtonRoutine);
+				}
 				theBlindChecker.SetActive(false);
 
 				checkIdle = true;
@@ -662,7 +664,7 @@ public class CalibrationManager : MonoBehaviour, ISkipper {
 				break;
 				case 1:
 					// Click if hasn't moved
-					if(swipeDirection.magnitude < minSwipeDist) {
+					if((endPosition - startPosition).magnitude < minSwipeDist) {
 						currentInput = PlayerInput.Click;
 					}
 				break;

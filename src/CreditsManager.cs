@@ -109,6 +109,7 @@ public class CreditsManager : MonoBehaviour
                 if (Input.GetMouseButtonDown(0))
                 {
                     currentState = ScrollState.Manual;
+                    otherTimer = 0f;
                 }
                 break;
         }

@@ -21,6 +21,7 @@ public class Logo_Loader : MonoBehaviour {
 	private float timer;
 	private float timerReset = 0.3f;
 	private float numClickThreshold = 5;
+	private AsyncOperation loader;
 	// Use this for initialization
 	void Start () {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -33,6 +34,8 @@ public class Logo_Loader : MonoBehaviour {
 
 		if(timer > 0){
 			timer -= Time.deltaTime;
+		} else {
+			numClick = 0;
 		}
 
 		if(Input.GetMouseButtonUp(0)){
@@ -42,7 +45,9 @@ public class Logo_Loader : MonoBehaviour {
                     StopCoroutine("StartGame");
                     ScreenFade.FadeOut();
 
-                if(SettingsManager.settings.firstTimePlaying){
+                if(loader != null){
+                        loader.allowSceneActivation = true;
+                } else if(SettingsManager.settings.firstTimePlaying){
                         SceneManager.LoadScene("Calibration");
                 } else {
                     SceneManager.LoadScene("Main");
@@ -54,7 +59,6 @@ public class Logo_Loader : MonoBehaviour {
     {
         yield return new WaitForEndOfFrame();
 
-        AsyncOperation loader;
         if (SettingsManager.settings.firstTimePlaying)
         {
             loader = SceneManager.LoadSceneAsync("Calibration", LoadSceneMode.Single);

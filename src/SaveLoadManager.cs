@@ -205,7 +205,7 @@ public class SaveLoadManager : MonoBehaviour {
 
 	public void LoadXml() {
 		if (File.Exists (Application.persistentDataPath + "/" + saveFileName)) {
-			XmlReader reader = XmlReader.Create (Application.persistentDataPath + "/" + saveFileName);
+			using XmlReader reader = XmlReader.Create (Application.persistentDataPath + "/" + saveFileName);
 
 			while (reader.Read ()) {
 				// Highscores

@@ -63,7 +63,7 @@ public class TutorialOverlay : GlobalOverlay
             if (!mouseBorderFlag)
             {
                 float xCoord = Camera.main.transform.position.x +
-                Mathf.Lerp(-8.9f, 8.9f, xPan);
+                Mathf.Lerp(-8.9f, 8.9f, Input.mousePosition.x / Screen.width);
                 float yCoord = Camera.main.transform.position.y +
                 Mathf.Lerp(-5, 5, Input.mousePosition.y / Screen.height);
                 Vector3 position = new Vector3(xCoord, yCoord, -8);

@@ -45,7 +45,7 @@ public class TutorialSounds : MonoBehaviour
             Resources.Load("Data/" + XML);
         XmlReader reader = XmlReader.Create(new StringReader(menuText.text));
 
-        while (reader.Read())
+        while (reader.NodeType == XmlNodeType.Element && reader.Depth > 0 || reader.Read())
         {
             if (reader.NodeType == XmlNodeType.Element)
             {
@@ -174,6 +174,9 @@ public class TutorialSounds : MonoBehaviour
                     case "Tutorial_Corner_hint_LR":
                         Tutorial_Corner_hint_LR = (AudioClip)
                               Resources.Load(string.Empty + reader.ReadInnerXml());
+                        break;
+                    default:
+                        reader.Read();
                         break;
                 }
             }

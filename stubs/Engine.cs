@@ -103,7 +103,8 @@ namespace UnityEngine
             PointerInput.BeginFrame();
 
             foreach (var op in loads.ToArray())
-                if (op.allowSceneActivation && !op.isDone && op.frame < FrameCount)
+                if (!op.allowSceneActivation) break;   // as in Unity, later loads wait behind one held back
+                else if (!op.isDone && op.frame < FrameCount)
                 {
                     loads.Remove(op);
                     op.isDone = true;
@@ -330,6 +331,8 @@ namespace UnityEngine
             foreach (var c in components.ToArray())
                 if (c is Behaviour b && !b.awoken) AwakeAndEnable(b);
         }
+
+        internal static bool LoadHeld => loads.Exists(op => !op.allowSceneActivation);
 
         internal static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
         {

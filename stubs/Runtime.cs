@@ -287,8 +287,9 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        /// <summary>Loads at once: prints "scene NAME", drops the objects not kept by DontDestroyOnLoad, runs the builder.</summary>
-        public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName, LoadSceneMode.Single); }
+        /// <summary>Loads at once: prints "scene NAME", drops the objects not kept by DontDestroyOnLoad, runs the builder;
+        /// while an async load is held back (allowSceneActivation false) it waits behind it, as in Unity.</summary>
+        public static void LoadScene(string sceneName) { if (Engine.LoadHeld) Engine.LoadSceneAsync(sceneName, LoadSceneMode.Single); else Engine.LoadScene(sceneName, LoadSceneMode.Single); }
 
         /// <summary>Loads at the start of the frame after allowSceneActivation is (or stays) true.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Engine.LoadSceneAsync(sceneName, mode); }

@@ -114,6 +114,20 @@ public class CalibrationTests
     }
 
     [Fact]
+    public void EdgeDingAboveTheMouseAndAVerticalSwipeOntoTheCentreButtonIsNoClick()
+    {
+        TestKit.Boot(TestKit.NewDataFolder());
+        TestKit.Type("wait 16.5", "move 640 360", "move 320 715");
+        // A quarter of the way across the top edge: a quarter of the way across the view's -8.9..8.9.
+        Assert.Equal(Camera.main.transform.position.x - 4.45f, ThreeDCeption._instance.borderSource.transform.position.x, 2);
+
+        TestKit.Type("move 640 360", "wait 8", "key Space", "wait 6", "swipe 640 100 640 360", "wait 1");
+        Assert.NotEmpty(TestKit.Printed("play Error"));
+        Assert.Empty(TestKit.Printed("play PressRepeatButton"));
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
     public void LaterRunFromTheMenuFiveQuickTapsSkipItBackToTheMenu()
     {
         string data = TestKit.NewDataFolder();

@@ -44,7 +44,8 @@ public class StartUpTests
         TestKit.Type("click 640 360", "click 640 360", "click 640 360", "click 640 360");
         Assert.Empty(TestKit.Printed("scene Calibration"));
 
-        TestKit.Type("click 640 360");
+        // The load held back for the end of the logos is let through; it loads in the next frame.
+        TestKit.Type("click 640 360", "wait 0");
 
         Assert.Single(TestKit.Printed("scene Calibration"));
         Assert.True(Time.time < 1f);
