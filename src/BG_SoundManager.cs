@@ -73,7 +73,7 @@ public class BG_SoundManager : MonoBehaviour {
 			int warningCounter = 0;
 			int clearBlockCounter = 0;
 			
-			while(reader.Read())
+			while(!reader.EOF)
 			{
 				if (reader.NodeType == XmlNodeType.Element)
 				{
@@ -213,8 +213,13 @@ public class BG_SoundManager : MonoBehaviour {
 					case "Point":
 						point = (AudioClip) Resources.Load("Audio/"+reader.ReadInnerXml());
 						break;
+					default:
+						reader.Read();
+						break;
 					}
 				}
+				else
+					reader.Read();
 			}
 			reader.Close();
 		}

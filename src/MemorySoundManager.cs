@@ -83,7 +83,7 @@ public class MemorySoundManager : MonoBehaviour {
 		if (XML != string.Empty){
 			TextAsset textAsset = (TextAsset)Resources.Load("Data/"+XML);
 			XmlReader xmlReader = XmlReader.Create(new StringReader(textAsset.text));
-			while (xmlReader.Read()) {
+			while (!xmlReader.EOF) {
 				if (xmlReader.NodeType == XmlNodeType.Element) {
 					switch (xmlReader.Name)
 					{
@@ -252,8 +252,13 @@ public class MemorySoundManager : MonoBehaviour {
 					case "General_Games_Seconds":
 						General_Games_Seconds = (AudioClip)Resources.Load (xmlReader.ReadInnerXml ());
 						break;
+					default:
+						xmlReader.Read ();
+						break;
 					}
 				}
+				else
+					xmlReader.Read ();
 			}
 		}
 	}

@@ -177,7 +177,7 @@ public class SD_SoundManager : MonoBehaviour
 
             int gongsCount = 0;
 
-            while (xmlReader.Read())
+            while (!xmlReader.EOF)
             {
                 if (xmlReader.NodeType == XmlNodeType.Element)
                 {
@@ -456,9 +456,14 @@ public class SD_SoundManager : MonoBehaviour
                         case "right":
                             right = (AudioClip)Resources.Load(xmlReader.ReadInnerXml());
                             break;
+                        default:
+                            xmlReader.Read();
+                            break;
                     }
 
                 }
+                else
+                    xmlReader.Read();
 
             }
 

@@ -181,7 +181,7 @@ public class ST_SoundManager : MonoBehaviour {
 			int _cry = 0;
 			int _fight = 0;
 
-			while (xmlReader.Read ()) {
+			while (!xmlReader.EOF) {
 				if (xmlReader.NodeType == XmlNodeType.Element) {
 					switch (xmlReader.Name) {
 						
@@ -489,8 +489,13 @@ public class ST_SoundManager : MonoBehaviour {
 					case "took_you":
 						took_you = (AudioClip)Resources.Load (xmlReader.ReadInnerXml ());
 						break;
+					default:
+						xmlReader.Read ();
+						break;
 					} 
 				} 
+				else
+					xmlReader.Read ();
 			} 
 			xmlReader.Close ();
 		}

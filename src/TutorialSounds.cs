@@ -45,7 +45,7 @@ public class TutorialSounds : MonoBehaviour
             Resources.Load("Data/" + XML);
         XmlReader reader = XmlReader.Create(new StringReader(menuText.text));
 
-        while (reader.NodeType == XmlNodeType.Element && reader.Depth > 0 || reader.Read())
+        while (!reader.EOF)
         {
             if (reader.NodeType == XmlNodeType.Element)
             {
@@ -180,6 +180,8 @@ public class TutorialSounds : MonoBehaviour
                         break;
                 }
             }
+            else
+                reader.Read();
         }
     }
 
