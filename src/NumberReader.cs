@@ -65,9 +65,7 @@ public class NumberReader : MonoBehaviour {
 		bool ele = true;
 		readQueue.Enqueue (ele);
 		readNumber (num);
-		for (int i = 0; i < numToRead.Length; i++) {
-			pitchQueue.Enqueue (pitch);
-		}
+		pitchQueue.Enqueue (pitch);
 		readQueue.Enqueue (!ele);
 	}
 
@@ -104,7 +102,9 @@ public class NumberReader : MonoBehaviour {
 				numToRead [0] = singleDigits [1];
 				numToRead[1] = non_Digits [4];
 			} else if (num == 1000000000000000) {
-				numToRead [0] = non_Digits [5];
+				numToRead = new AudioClip[2];
+				numToRead [0] = singleDigits [1];
+				numToRead[1] = non_Digits [5];
 			} else if (num < 1000000000000000) {
 				string numString = string.Empty + num;
 				int a = numString.Length;
@@ -365,6 +365,8 @@ public class NumberReader : MonoBehaviour {
 						}
 					}
 				}
+			} else {
+				numToRead [0] = tooLong;
 			}
 		}
 			
@@ -378,9 +380,15 @@ public class NumberReader : MonoBehaviour {
 		string numString = num.ToString ("F2");
 		// Left side.
 		int newNum = int.Parse(numString.Substring (0, numString.Length - 3));
+		if (numString [0] == '-' && newNum == 0) {
+			addToQueue (minus);
+		}
 		readNumber (newNum);
 		addToQueue (point);
 		int newNum2 = int.Parse(numString.Substring (numString.Length - 2, 2));
+		if (newNum2 > 0 && newNum2 < 10) {
+			readNumber (0);
+		}
 		readNumber (newNum2);
 	}
 		
@@ -611,6 +619,7 @@ public class NumberReader : MonoBehaviour {
 				voice.clip = readQueue.Dequeue() as AudioClip;
 				if (voice.clip == null) {
 					Debug.Log ("The clip is null");
+					break;
 				}
 				voice.Play ();
 				yield return new WaitForSeconds(voice.clip.length);
@@ -684,7 +693,7 @@ public class NumberReader : MonoBehaviour {
 	}
 
 	public void startReading(){
-		if (!voice.isPlaying) {
+		if (!voice.isPlaying && !isPlaying) {
 			isFading = false;
 			voice.volume = SettingsManager.settings.getVolume (SettingsManager.VolumeType.VOICE);
 			StartCoroutine ("Read");

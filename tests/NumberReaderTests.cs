@@ -39,7 +39,8 @@ public class NumberReaderTests
         Assert.Equal(N("1", "1000000"), Hear(reader, () => reader.readNumber(1000000)));
         Assert.Equal(N("9", "100", "90", "9", "1000000000", "5", "1000000", "1", "100", "10"),
             Hear(reader, () => reader.readNumber(999005000110)));
-        Assert.Equal(N("1000000000000000"), Hear(reader, () => reader.readNumber(1000000000000000)));
+        Assert.Equal(N("1", "1000000000000000"), Hear(reader, () => reader.readNumber(1000000000000000)));
+        Assert.Equal(N("TooLong"), Hear(reader, () => reader.readNumber(2000000000000000)));
         Assert.Equal(N("Minus", "7"), Hear(reader, () => reader.readNumber(-7)));
         Assert.Equal(N("3", "Point", "20", "5"), Hear(reader, () => reader.readFloat(3.25f)));
         TestKit.NoExceptions();
@@ -64,6 +65,12 @@ public class NumberReaderTests
         Assert.Single(TestKit.Printed("play Point (NumberReader) pan 0 pitch 1 "));
         Assert.Equal(0f, reader.getTime());
         Assert.False(reader.isPlaying);
+
+        reader.readNumberWithPitch(21, 1.5f);   // two clips, one pitch
+        reader.readNumberWithPitch(7, 0.5f);
+        reader.startReading();
+        Engine.Run(reader.getTime() + 0.1f);
+        Assert.Single(TestKit.Printed("play Numbers_7 (NumberReader) pan 0 pitch 0.5 "));
     }
 
     [Fact]
