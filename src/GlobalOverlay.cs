@@ -27,6 +27,7 @@ public class GlobalOverlay : MonoBehaviour
         if (_Instance != null && _Instance != this)
         {
             Destroy(gameObject);
+            enabled = false;
             return;
         }
         _Instance = this;

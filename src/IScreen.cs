@@ -84,7 +84,8 @@ public abstract class IScreen : MonoBehaviour
                         }
 					}
 				}
-				buttons[counter].GetComponent<Element>().InitializeAudio(files.ToArray());
+				if (buttons[counter].GetComponent<Element>() != null)
+					buttons[counter].GetComponent<Element>().InitializeAudio(files.ToArray());
 				counter++;
 			}
 		}
@@ -102,6 +103,6 @@ public abstract class IScreen : MonoBehaviour
 
     public float CurrentPan()
     {
-        return (currentButtonIndex * 2f / (buttons.Length-1)) - 1f;
+        return buttons.Length > 1 ? (currentButtonIndex * 2f / (buttons.Length-1)) - 1f : 0f;
     }
 }

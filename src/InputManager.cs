@@ -55,6 +55,8 @@ public class InputManager : MonoBehaviour
         public float[] mouseTaps = new float[2];
 
         public bool firstTap = true;
+
+        public float lastRelease = -1f;
     }
 
     DoubleTapInfo[] doubleTaps = new DoubleTapInfo[2];
@@ -245,8 +247,9 @@ public class InputManager : MonoBehaviour
     /// <returns>True if the double tap has been made, false otherwise</returns>
     public static bool DoubleTap(int tapQueueIndex)
     {
-        if (Input.GetMouseButtonUp(0))
+        if (Input.GetMouseButtonUp(0) && _Instance.doubleTaps[tapQueueIndex].lastRelease != Time.time)
         {
+            _Instance.doubleTaps[tapQueueIndex].lastRelease = Time.time;
             int tapIndex = (_Instance.doubleTaps[tapQueueIndex].firstTap) ? 0 : 1;
             _Instance.doubleTaps[tapQueueIndex].mouseTaps[tapIndex] = Time.time;
 
@@ -278,8 +281,9 @@ public class InputManager : MonoBehaviour
     /// <param name="tapQueueIndex">The id of the double tap info to update</param>
     public static void UpdateDoubleTap(int tapQueueIndex)
     {
-        if (Input.GetMouseButtonUp(0))
+        if (Input.GetMouseButtonUp(0) && _Instance.doubleTaps[tapQueueIndex].lastRelease != Time.time)
         {
+            _Instance.doubleTaps[tapQueueIndex].lastRelease = Time.time;
             int tapIndex = (_Instance.doubleTaps[tapQueueIndex].firstTap) ? 0 : 1;
             _Instance.doubleTaps[tapQueueIndex].mouseTaps[tapIndex] = Time.time;
 

@@ -330,7 +330,8 @@ public class MainMenuTutorialScreen : IScreen
 		ThanksText.text = string.Empty;
 		smilyFace.text = string.Empty;
 
-        TransitionToState(TUTORIAL_STATE.SWIPE_MENU);
+        if (currentState == TUTORIAL_STATE.CALIBRATION)
+            TransitionToState(TUTORIAL_STATE.SWIPE_MENU);
     }
 
 	/// <summary>

@@ -75,6 +75,7 @@ public class MenuAudioManager : MonoBehaviour
         _instance.audioSource.Stop();
         _instance.waitTime = 0.15f;
         _instance.audioQueue.Clear();
+        _instance.panQueue.Clear();
         _instance.audioQueue.Enqueue(clip);
         _instance.panQueue.Enqueue(pan);
     }

@@ -378,6 +378,7 @@ public class MenuScreen : IScreen {
 		}
 		else {
 			buttons = hiddenContinueButtons;
+			if (currentButtonIndex > buttons.Length - 1) currentButtonIndex = buttons.Length - 1;
 			nonHiddenContinueButtons[0].SetActive(false);
 		}
 

@@ -140,6 +140,20 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheMenuTutorialLeftAfterOneTapWaitsForADoubleTapWhenOpenedAgain()
+    {
+        TestKit.ToMain();
+        Right(7);
+        Keys("Return");
+        TestKit.Type("wait 2", "dclick 640 360", "wait 2", "swipe 320 360 900 360", "wait 1", "click 640 360", "wait 1");
+        Keys("Escape", "Return");
+        int at = Mark();
+        TestKit.Type("wait 4");
+        Assert.Empty(TestKit.Printed("MenuTutorial_Swipe", at));   // the one tap before is no double tap
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
     public void GameMenusSetTheStateAndLoadTheGame()
     {
         TestKit.ToMain();
@@ -185,6 +199,20 @@ public class MenuTests
         Keys("RightArrow", "RightArrow", "Return");
         Assert.Equal(4, SettingsManager.settings.numPlayer);
         Assert.NotEmpty(TestKit.Printed("play Screen_STMenu2_FourPlayers"));
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void AGameMenuLeftOnItsLastEntryOpensForTwoPlayersWithoutTheContinue()
+    {
+        TestKit.ToMain();
+        SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.SAMURAI_TOURNAMENT] = true;
+        Right(2);
+        Keys("Return", "Return");   // the Samurai Tournament, one player: Continue, New game, Tutorial, High score
+        Right(3);
+        Keys("Escape", "RightArrow", "Return");   // two players: no Continue
+        Assert.NotEmpty(TestKit.Printed("play Screen_STMenu2_TwoPlayers (MenuAudioManager) pan -1 "));
+        Assert.Equal(0, ScreenManager.GetScreen().GetButtonIndex());
         TestKit.NoExceptions();
     }
 
