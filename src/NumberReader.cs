@@ -753,7 +753,7 @@ public class NumberReader : MonoBehaviour {
 			var reader = XmlReader.Create (new StringReader(_TextAsset.text));
 
 			// Use While to iterate each component of xml file
-			while (reader.Read ()) {
+			while (!reader.EOF) {
 				if (reader.NodeType == XmlNodeType.Element) {
 					switch (reader.Name){
 					case "Numbers_0":
@@ -867,9 +867,14 @@ public class NumberReader : MonoBehaviour {
 					case "Point":
 						point = (AudioClip)Resources.Load ("Audio/Numbers/" + GameName + "/" + reader.ReadInnerXml());
 						break;
+					default:
+						reader.Read ();
+						break;
 					}
 
 				}
+				else
+					reader.Read ();
 			}
 			reader.Close ();
 			Debug.Log ("Importing audio files complete");
