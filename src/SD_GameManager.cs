@@ -543,7 +543,7 @@ public class SD_GameManager : ISamurai, IRepeater
 
                     StartCoroutine(PlayWinSound(reader.getTime(), Players.One));
 
-                    if (numPressed[0] > hitThreshold[level])
+                    if (numPressed[0] >= hitThreshold[level])
                     {
                         if (visibleBonus && VisibleBonusManager.VisibleBonusFlag[4])
                         {
@@ -2164,19 +2164,19 @@ public class SD_GameManager : ISamurai, IRepeater
 
                 break;
             case ST_State.DuelTimeEarly:
-                if (playerOne == PlayerInput.Pressed)
+                if (playerOne == PlayerInput.Pressed && !playerOutFlag[0])
                 {
                     tooFast(Players.One);
                 }
-                if (playerTwo == PlayerInput.Pressed)
+                if (playerTwo == PlayerInput.Pressed && !playerOutFlag[1])
                 {
                     tooFast(Players.Two);
                 }
-                if (playerThree == PlayerInput.Pressed)
+                if (playerThree == PlayerInput.Pressed && !playerOutFlag[2])
                 {
                     tooFast(Players.Three);
                 }
-                if (playerFour == PlayerInput.Pressed)
+                if (playerFour == PlayerInput.Pressed && !playerOutFlag[3])
                 {
                     tooFast(Players.Four);
                 }

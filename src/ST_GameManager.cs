@@ -246,6 +246,7 @@ public class ST_GameManager : ISamurai, IRepeater {
 		totalTime = SaveLoadManager._instance.ST_TotalTime;
 		currentScore = SaveLoadManager._instance.ST_CurrentScore;
 		if (round == 0) {
+			level--;
 			StartCoroutine("nextLevel");
 		}
 		else {
@@ -1362,6 +1363,7 @@ public class ST_GameManager : ISamurai, IRepeater {
 		resetTimer();
 		reader.stopReading();
 		state = ST_State.DuelTimeEarly;
+		duelStartTime = Time.time;
 		reader.addToQueue(soundManager.gongSounds[Random.Range(0, soundManager.gongSounds.Length)]);
 		reader.startReading();
 		AmbienceManager.ChangeAmbience(musics.fightMusics[randomMusic]);
@@ -1421,6 +1423,7 @@ public class ST_GameManager : ISamurai, IRepeater {
 		resetTimer();
 		reader.stopReading();
 		state = ST_State.DuelTimeEarly;
+		duelStartTime = Time.time;
 		GlobalOverlay.DisableGlobalOverlay();
 		reader.addToQueue(soundManager.gongSounds[Random.Range(0, soundManager.gongSounds.Length)]);
 		reader.startReading();
@@ -2101,6 +2104,7 @@ public class ST_GameManager : ISamurai, IRepeater {
 			if (state == ST_State.RoundFinished) {
 				reader.stopReading();
 				waitTime = 0.0f;
+				StopCoroutine("nextRound");
 				StartCoroutine("nextRound");
 			}
 			else {
@@ -2293,10 +2297,10 @@ public class ST_GameManager : ISamurai, IRepeater {
 			PlayAreaSound(Players.Four);
 			PlayAreaSound(Players.Two);
 			PlayAreaSound(Players.Three);
-			drawPressed();
 			scores[3]++;
 			scores[1]++;
 			scores[2]+=1;
+			drawPressed();
 			round++;
 			updateScoreText();
 			state = ST_State.RoundFinished;
@@ -2308,9 +2312,9 @@ public class ST_GameManager : ISamurai, IRepeater {
 		    playerFour == PlayerInput.Pressed) {
 			PlayAreaSound(Players.Three);
 			PlayAreaSound(Players.Four);
-			drawPressed();
 			scores[3]++;
 			scores[2]+=1;
+			drawPressed();
 			round++;
 			updateScoreText();
 			state = ST_State.RoundFinished;
@@ -2322,9 +2326,9 @@ public class ST_GameManager : ISamurai, IRepeater {
 		    playerFour == PlayerInput.Pressed) {
 			PlayAreaSound(Players.Four);
 			PlayAreaSound(Players.Two);
-			drawPressed();
 			scores[3]++;
 			scores[1]+=1;
+			drawPressed();
 			round++;
 			updateScoreText();
 			state = ST_State.RoundFinished;
@@ -2336,9 +2340,9 @@ public class ST_GameManager : ISamurai, IRepeater {
 		    playerFour != PlayerInput.Pressed) {
 			PlayAreaSound(Players.Three);
 			PlayAreaSound(Players.Two);
-			drawPressed();
 			scores[2]++;
 			scores[1]+=1;
+			drawPressed();
 			round++;
 			updateScoreText();
 			state = ST_State.RoundFinished;
@@ -2350,9 +2354,9 @@ public class ST_GameManager : ISamurai, IRepeater {
 		    playerFour == PlayerInput.Pressed) {
 			PlayAreaSound(Players.One);
 			PlayAreaSound(Players.Four);
-			drawPressed();
 			scores[0]++;
 			scores[3]++;
+			drawPressed();
 			round++;
 			updateScoreText();
 			state = ST_State.RoundFinished;
@@ -2364,9 +2368,9 @@ public class ST_GameManager : ISamurai, IRepeater {
 		    playerFour != PlayerInput.Pressed) {
 			PlayAreaSound(Players.Three);
 			PlayAreaSound(Players.One);
-			drawPressed();
 			scores[0]++;
 			scores[2]+=1;
+			drawPressed();
 			round++;
 			updateScoreText();
 			state = ST_State.RoundFinished;
@@ -2378,9 +2382,9 @@ public class ST_GameManager : ISamurai, IRepeater {
 		    playerFour != PlayerInput.Pressed) {
 			PlayAreaSound(Players.One);
 			PlayAreaSound(Players.Two);
-			drawPressed();
 			scores[1]++;
 			scores[0]++;
+			drawPressed();
 			round++;
 			updateScoreText();
 			state = ST_State.RoundFinished;
@@ -2442,6 +2446,7 @@ public class ST_GameManager : ISamurai, IRepeater {
 	}
 
 	void draw() {
+		StopCoroutine("nextRound");
 		if (numDraws >= 2) {
 			reader.stopReading();
 			reader.addToQueue(soundManager.youre_All_Out);

@@ -138,6 +138,25 @@ public class SamuraiDojoTests
     }
 
     [Fact]
+    public void FourPlayersOneOutTappingBeforeTheNextGongIsNotCountedOutAgain()
+    {
+        SD_GameManager game = SamuraiKit.Open<SD_GameManager>("SamuraiDojo", SettingsManager.GameState.NEW_GAME, 4);
+        SamuraiKit.RunUntil(() => game.state == ST_State.StartChallenge);
+        TestKit.Type("hold 300 500 1.2");
+        // nobody hits in the first duel: a tie, then rounds whose gong comes a second or more after they start
+        SamuraiKit.RunUntil(() => SamuraiKit.Said("Tie_"));
+        SamuraiKit.RunUntil(() => game.state == ST_State.DuelTimeEarly);
+        TestKit.Type("click 320 540");
+        SamuraiKit.RunUntil(() => game.state == ST_State.DuelTimeEarly);
+
+        TestKit.Type("click 320 540");
+
+        Assert.Equal(ST_State.DuelTimeEarly, game.state);
+        Assert.Single(TestKit.Printed("play Out_Of_Challenge"));
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
     public void TheHighScoreIsReadAgainOnReturnSpaceOrADoubleClick()
     {
         SamuraiKit.Open<SD_GameManager>("SamuraiDojo", SettingsManager.GameState.HIGH_SCORE, 1);

@@ -26,6 +26,7 @@ public class SamuraiTournamentTests
         TestKit.Type("click 640 360");
         SamuraiKit.RunUntil(() => SamuraiKit.Said("Your_Opponent_Gets_Point"));
         Assert.Equal("1", game.playerUL.text);
+        Assert.True(SaveLoadManager._instance.ST_TotalTime < 1f);
         Assert.True(SaveLoadManager._instance.hasContinue[3]);
 
         TestKit.Type("key Escape", "wait 3");
@@ -55,6 +56,54 @@ public class SamuraiTournamentTests
         Assert.Equal(50, SaveLoadManager.LoadScore(SaveLoadManager.Games.SAMURAI_TOURNAMENT).gameScores[0]);
         Assert.False(SaveLoadManager._instance.hasContinue[3]);
         SamuraiKit.RunUntil(() => Engine.CurrentScene == "Main", 20);
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void ContinueInTheFirstRoundOfALevelMeetsThatLevelsOpponent()
+    {
+        ST_GameManager game = SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.CONTINUE, 1, save => {
+            save.ST_Level = 1;
+            save.ST_Round = 0;
+            save.hasContinue[3] = true;
+        });
+        SamuraiKit.RunUntil(() => SamuraiKit.Said("Opponent_2") || SamuraiKit.Said("Opponent_3"));
+        Assert.True(SamuraiKit.Said("Opponent_2"));
+        Assert.Equal(ST_State.StartChallenge, game.state);
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void HoldingAfterTheLevelsThirdWinGoesOnToTheNextOpponentOnce()
+    {
+        ST_GameManager game = SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.CONTINUE, 1, save => {
+            save.ST_Level = 1;
+            save.ST_Round = 4;
+            save.ST_MyScore = 2;
+            save.ST_OpponentScore = 1;
+            save.hasContinue[3] = true;
+        });
+        SamuraiKit.RunUntil(() => game.state == ST_State.DuelTime);
+        TestKit.Type("click 640 360");
+        int from = Engine.Log.Count;
+
+        TestKit.Type("hold 640 360 1.2", "wait 10");
+
+        Assert.Equal(ST_State.StartChallenge, game.state);
+        Assert.Empty(TestKit.Printed("play Round ", from));
+        TestKit.NoExceptions();
+    }
+
+    [Fact]
+    public void TwoPlayersNobodyPressingEachRoundIsAnnouncedOnceAndTheThirdDrawEndsTheGame()
+    {
+        SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.NEW_GAME, 2);
+        TestKit.Type("wait 3", "hold 320 360 1.2");
+
+        SamuraiKit.RunUntil(() => Engine.CurrentScene == "Main", 120);
+
+        Assert.True(SamuraiKit.Said("Youre_All_Out"));
+        Assert.Equal(3, TestKit.Printed("play Round ").Length);
         TestKit.NoExceptions();
     }
 
