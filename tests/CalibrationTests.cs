@@ -1,4 +1,4 @@
-// J2 calibration tutorial and J17 (TutorialSounds, NumberReader): the Calibration scene as the host builds it.
+// Calibration tutorial, with its TutorialSounds and NumberReader: the Calibration scene as the host builds it.
 using System;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// J14 labyrinth: the Labyrinth scene as the host builds it (generator, save, painter, manager), from its menu.
+// Labyrinth: the Labyrinth scene as the host builds it (generator, save, painter, manager), from its menu.
 using System.Collections.Generic;
 using System.Linq;
 using AudioGameHub.Host;

@@ -1,4 +1,4 @@
-// J8 Memory: the Memory scene as the host builds it, reached from the main menu through the host's commands.
+// Memory: the Memory scene as the host builds it, reached from the main menu through the host's commands.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J3 J4 J5 J6 J12 J16: the menus of the Main scene and the Credits scene, driven through the host's commands.
+// The menus of the Main scene and the Credits scene, driven through the host's commands.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J13 number reading: the Calibration scene's NumberReader, filled from its Data xml.
+// Number reading: the Calibration scene's NumberReader, filled from its Data xml.
 using System;
 using System.Linq;
 using AudioGameHub.Host;

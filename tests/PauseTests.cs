@@ -1,4 +1,4 @@
-// J7 pause and the overlay in a game: the GlobalOverlay and ScreenManager of Main over the Memory scene.
+// Pause and the overlay in a game: the GlobalOverlay and ScreenManager of Main over the Memory scene.
 using UnityEngine;
 using Xunit;
 

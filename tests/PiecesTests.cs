@@ -1,5 +1,5 @@
-// J18 pieces of the games without a scene here (archery, blocks, hunt, loaders), and J17 for the Archery and
-// Blocks sound lists. The objects are built as their Unity scenes would wire them.
+// Pieces of the games without a scene here (archery, blocks, hunt, loaders), and the Archery and Blocks
+// sound lists. The objects are built as their Unity scenes would wire them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -154,7 +154,7 @@ public class PiecesTests
         TestKit.NoExceptions();
     }
 
-    // J17: every clip the importers name in their sound lists is filled.
+    // Every clip the importers name in their sound lists is filled.
     [Fact]
     public void ArcheryAndBlocksSoundListsFillEveryClip()
     {

@@ -1,4 +1,4 @@
-// J9 Samurai Dojo: SD_GameManager and ISamurai as the host's SamuraiDojo scene wires them, opened from the menus
+// Samurai Dojo: SD_GameManager and ISamurai as the host's SamuraiDojo scene wires them, opened from the menus
 // as a menu entry opens it (settings.state and numPlayer, then ScreenManager.LoadGame).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// J10 Samurai Tournament: ST_GameManager and ISamurai as the host's SamuraiTournament scene wires them, opened
+// Samurai Tournament: ST_GameManager and ISamurai as the host's SamuraiTournament scene wires them, opened
 // from the menus as a menu entry opens it (helpers in SamuraiDojoTests.cs).
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J11 saving: SaveLoadManager (built by Logo) writes scores, flags and progress, a new run reads them back,
+// Saving: SaveLoadManager (built by Logo) writes scores, flags and progress, a new run reads them back,
 // and U in a menu posts the scores, encrypted and escaped, through Application.OpenURL.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// J15 slot machine: the winnings table speaks its clips and goes back; leaving the SlotMachine scene keeps a better
+// Slot machine: the winnings table speaks its clips and goes back; leaving the SlotMachine scene keeps a better
 // high score and returns to the menu.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J17 sound lists: each scene's sound manager filled by its own ImportAudioFile from Data, and the NumberReader (one list for all).
+// Sound lists: each scene's sound manager filled by its own ImportAudioFile from Data, and the NumberReader (one list for all).
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J1 start-up: Logo_Loader as the host wires it.
+// Start-up: Logo_Loader as the host wires it.
 using System.IO;
 using UnityEngine;
 using Xunit;
