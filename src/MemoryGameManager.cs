@@ -155,7 +155,7 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
         initializeHighScore();
 
         LoadHighScore();
-        isSkippable = SaveLoadManager._instance.skippable[6];
+        isSkippable = SaveLoadManager._instance.skippable[(int)SaveLoadManager.Games.MEMORY];
 
         switch (SettingsManager.settings.state) {
             case SettingsManager.GameState.CONTINUE:
@@ -185,7 +185,7 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
         if (SettingsManager.settings.visible && SettingsManager.settings.state != SettingsManager.GameState.HIGH_SCORE) {
             visibleBonus = false;
             if(SettingsManager.settings.state != SettingsManager.GameState.TUTORIAL)
-                VisibleBonusManager.VisibleBonusFlag[6] = false;
+                VisibleBonusManager.VisibleBonusFlag[(int)SaveLoadManager.Games.MEMORY] = false;
         }
     }
 
@@ -303,7 +303,7 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
                 else {
                     if (isSkippable) {
                         ClearSave();
-                        SaveLoadManager._instance.skippable[6] = true;
+                        SaveLoadManager._instance.skippable[(int)SaveLoadManager.Games.MEMORY] = true;
                         SaveGame();
                         reader.stopReading();
                         StartGame();
@@ -319,8 +319,8 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
                 finishIntro();
                 break;
             case GameState.FinishIntro:
-                SaveLoadManager._instance.skippable[6] = true;
-                if (SaveLoadManager._instance.hasContinue[6]) {
+                SaveLoadManager._instance.skippable[(int)SaveLoadManager.Games.MEMORY] = true;
+                if (SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.MEMORY]) {
                     SettingsManager.settings.state = SettingsManager.GameState.NEW_GAME_FROM_TUTORIAL;
                     ScreenManager.BackFromTutorial();
                 } else {
@@ -364,7 +364,7 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
         state = GameState.FinishIntro;
         currentBoxes.activateBox(false);
 
-        SaveLoadManager._instance.skippable[6] = true;
+        SaveLoadManager._instance.skippable[(int)SaveLoadManager.Games.MEMORY] = true;
         SaveGame();
 
         reader.stopReading();
@@ -404,7 +404,7 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
         long[] scores = highScore.gameScores;
         float[] timers = highScore.timers;
         bool check = false;
-        if (visibleBonus && VisibleBonusManager.VisibleBonusFlag[6]) {
+        if (visibleBonus && VisibleBonusManager.VisibleBonusFlag[(int)SaveLoadManager.Games.MEMORY]) {
             totalScore *= 2;
         }
         if (scores[0] < 0) {//memory game never completed before do not save
@@ -476,13 +476,13 @@ public class MemoryGameManager : MonoBehaviour, IRepeater, ISkipper {
         SaveLoadManager._instance.Memory_totalTime = totalTimeTaken;
         SaveLoadManager._instance.Memory_numTries = totalTries;
         SaveLoadManager._instance.Memory_totalScore = totalScore;
-        SaveLoadManager._instance.hasContinue[6] = hasContinue;
+        SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.MEMORY] = hasContinue;
         SaveLoadManager.SaveGame(SaveLoadManager.Games.MEMORY, highScore);
     }
 
     public void ClearSave() {
         SaveLoadManager._instance.Memory_level = 0;
-        SaveLoadManager._instance.hasContinue[6] = false;
+        SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.MEMORY] = false;
         SaveLoadManager._instance.Memory_totalTime = 0f;
         SaveLoadManager._instance.Memory_numTries = 0;
         SaveLoadManager._instance.Memory_totalScore = 0;

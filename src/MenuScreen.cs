@@ -276,11 +276,11 @@ public class MenuScreen : IScreen {
 
 		AudioManager.WipeQueue(SOURCE_QUEUE.EFFECTS);
 		if (!scrollRight && currentButtonIndex == 0){
-			AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[1], false, CurrentPan());
+			AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[(int)MENU_SFX.HORIZONTAL_SWIPE_FAIL_LEFT], false, CurrentPan());
 			return;
 		}
 		else if (scrollRight && currentButtonIndex == buttons.Length-1){
-			AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[2], false, CurrentPan());
+			AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[(int)MENU_SFX.HORIZONTAL_SWIPE_FAIL_RIGHT], false, CurrentPan());
 			return;
 		}
 
@@ -313,12 +313,12 @@ public class MenuScreen : IScreen {
 
 		if (isBlocksMenu){
 			if (scrollRight){
-				AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[4], false, CurrentPan());
+				AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[(int)MENU_SFX.SWIPE_RIGHT], false, CurrentPan());
 			} else {
-				AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[3], false, CurrentPan());
+				AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[(int)MENU_SFX.SWIPE_LEFT], false, CurrentPan());
 			}
 		} else {
-			AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[0], false, CurrentPan());
+			AudioManager.EnqueueAudioClip(SOURCE_QUEUE.EFFECTS, SFX[(int)MENU_SFX.HORIZONTAL_SWIPE], false, CurrentPan());
 		}
 	}
 

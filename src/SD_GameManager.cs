@@ -232,7 +232,7 @@ public class SD_GameManager : ISamurai, IRepeater
         initializeHighScore();
         LoadHighScore();
         ShowHighScore(false);
-        skippable = SaveLoadManager._instance.skippable[4];
+        skippable = SaveLoadManager._instance.skippable[(int)SaveLoadManager.Games.SAMURAI_DOJO];
         AmbienceManager.ChangeMusic(musics.instructionMusic);
 
         switch (SettingsManager.settings.state)
@@ -283,7 +283,7 @@ public class SD_GameManager : ISamurai, IRepeater
             visibleBonus = false;
             if (SettingsManager.settings.state != SettingsManager.GameState.TUTORIAL)
             {
-                VisibleBonusManager.VisibleBonusFlag[4] = false;
+                VisibleBonusManager.VisibleBonusFlag[(int)SaveLoadManager.Games.SAMURAI_DOJO] = false;
             }
         }
     }
@@ -448,9 +448,9 @@ public class SD_GameManager : ISamurai, IRepeater
                 startWithoutWelcome();
                 break;
             case ST_State.Tutorial:
-                SaveLoadManager._instance.skippable[4] = true;
+                SaveLoadManager._instance.skippable[(int)SaveLoadManager.Games.SAMURAI_DOJO] = true;
                 SaveGame();
-                if (SettingsManager.settings.state == SettingsManager.GameState.TUTORIAL && SaveLoadManager._instance.hasContinue[4] && numPlayer == 1)
+                if (SettingsManager.settings.state == SettingsManager.GameState.TUTORIAL && SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.SAMURAI_DOJO] && numPlayer == 1)
                 {
                     SettingsManager.settings.state = SettingsManager.GameState.NEW_GAME_FROM_TUTORIAL;
                     ScreenManager.BackFromTutorial();
@@ -545,7 +545,7 @@ public class SD_GameManager : ISamurai, IRepeater
 
                     if (numPressed[0] >= hitThreshold[level])
                     {
-                        if (visibleBonus && VisibleBonusManager.VisibleBonusFlag[4])
+                        if (visibleBonus && VisibleBonusManager.VisibleBonusFlag[(int)SaveLoadManager.Games.SAMURAI_DOJO])
                         {
                             finalScore += numPressed[0] * (level + 1) * 2;
                         }
@@ -936,7 +936,7 @@ public class SD_GameManager : ISamurai, IRepeater
         SaveLoadManager._instance.SD_Level = level;
         SaveLoadManager._instance.SD_TotalHits = numHits;
         SaveLoadManager._instance.SD_CurrentScore = finalScore;
-        SaveLoadManager._instance.hasContinue[4] = hasContinue;
+        SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.SAMURAI_DOJO] = hasContinue;
 
         SaveLoadManager.SaveGame(SaveLoadManager.Games.SAMURAI_DOJO, highScore);
     }
@@ -1003,8 +1003,8 @@ public class SD_GameManager : ISamurai, IRepeater
     {
         if (numPlayer == 1)
         {
-            if (!SaveLoadManager._instance.skippable[4])
-                SaveLoadManager._instance.skippable[4] = true;
+            if (!SaveLoadManager._instance.skippable[(int)SaveLoadManager.Games.SAMURAI_DOJO])
+                SaveLoadManager._instance.skippable[(int)SaveLoadManager.Games.SAMURAI_DOJO] = true;
             SaveGame();
         }
         GlobalOverlay.DisableGlobalOverlay();
