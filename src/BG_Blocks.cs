@@ -77,8 +77,7 @@ public class BG_Blocks : MonoBehaviour, IComparable<BG_Blocks> {
     }
     public override string ToString()
     {
-        string n = "x: " + x + " y: " + y;
-        return n;
+        return "x: " + x + " y: " + y;
     }
 
 }

@@ -54,19 +54,17 @@ public class NumberReader : MonoBehaviour {
 	}
 
 	public void readWithPitch(AudioClip newClip, float pitch){
-		bool ele = true;
-		readQueue.Enqueue (ele);
+		readQueue.Enqueue (true);
 		pitchQueue.Enqueue (pitch);
 		addToQueue (newClip);
-		readQueue.Enqueue (!ele);
+		readQueue.Enqueue (false);
 	}
 
 	public void readNumberWithPitch(long num, float pitch) {
-		bool ele = true;
-		readQueue.Enqueue (ele);
+		readQueue.Enqueue (true);
 		readNumber (num);
 		pitchQueue.Enqueue (pitch);
-		readQueue.Enqueue (!ele);
+		readQueue.Enqueue (false);
 	}
 
 	public void readNumber(long num){

@@ -50,7 +50,7 @@ public class Room {
 	public Room(int _roomIdentifyer, int _musicLevelInRoom, int _generationSteps){
 		roomIdentifyer = _roomIdentifyer;
 		musicLevelInRoom = _musicLevelInRoom;
-		musicVolumeInRoom = ((float) 1 / (_generationSteps + 1)) * ((float) musicLevelInRoom + 1);
+		musicVolumeInRoom = (1f / (_generationSteps + 1)) * (musicLevelInRoom + 1);
 	}
 	#endregion
 
