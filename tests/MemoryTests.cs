@@ -65,7 +65,7 @@ public class MemoryTests
 
         TestKit.Type("key Escape", "wait 2");
         Assert.Equal("Main", Engine.CurrentScene);
-        Assert.True(SaveLoadManager._instance.hasContinue[6]);
+        Assert.True(SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.MEMORY]);
         at = Engine.Log.Count;
         TestKit.Type("key Return", "wait 2");   // Continue, the first entry now
         Heard(at, "Memory_Box_Ammount_8");
@@ -106,7 +106,7 @@ public class MemoryTests
     {
         TestKit.ToMain();
         SaveLoadManager._instance.Memory_level = 5;
-        SaveLoadManager._instance.hasContinue[6] = true;
+        SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.MEMORY] = true;
         SaveLoadManager.SaveGame(SaveLoadManager.Games.MEMORY, new HighScore(new long[] { 10000000 }, new float[1]));
         TestKit.Type("key Return", "wait 1", "key Return", "wait 2");
         MemoryGameManager game = Game();
@@ -118,7 +118,7 @@ public class MemoryTests
         Heard(at, "Memory_Finish_all");
         Assert.Empty(TestKit.Printed("Memory_Finish_Game_2", at).Concat(TestKit.Printed("Memory_Finish_Game_3", at)));
         Assert.Equal("Main", Engine.CurrentScene);
-        Assert.False(SaveLoadManager._instance.hasContinue[6]);
+        Assert.False(SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.MEMORY]);
         Assert.Equal(10000000, SaveLoadManager.LoadScore(SaveLoadManager.Games.MEMORY).gameScores[0]);
         TestKit.NoExceptions();
     }

@@ -9,7 +9,7 @@ public class PauseTests
     {
         TestKit.ToMain();
         MemoryGameManager game = MemoryTests.NewGame();
-        Assert.True(VisibleBonusManager.VisibleBonusFlag[6]);
+        Assert.True(VisibleBonusManager.VisibleBonusFlag[(int)SaveLoadManager.Games.MEMORY]);
 
         int at = Engine.Log.Count;
         TestKit.Type("dclick 1208 72", "wait 2");   // the settings corner, lower right

@@ -62,7 +62,7 @@ public class SamuraiDojoTests
         SamuraiKit.Clicks(12);
         SamuraiKit.RunUntil(() => SamuraiKit.Said("Ready_For_Next"));
         Assert.True(SamuraiKit.Said("Numbers_12") && SamuraiKit.Said("You_Won"));
-        Assert.True(SaveLoadManager._instance.hasContinue[4]);
+        Assert.True(SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.SAMURAI_DOJO]);
         Assert.Equal(1, SaveLoadManager._instance.SD_Level);
 
         TestKit.Type("key Escape", "wait 3");
@@ -83,7 +83,7 @@ public class SamuraiDojoTests
         Assert.Equal(ST_State.GameOver, game.state);
         Assert.True(SamuraiKit.Said("Your_Opponent_Wins"));
         Assert.False(SamuraiKit.Said("Gong_"));
-        Assert.False(SaveLoadManager._instance.hasContinue[4]);
+        Assert.False(SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.SAMURAI_DOJO]);
         // no new high score: the final score is still spoken, before the menu
         SamuraiKit.RunUntil(() => Engine.CurrentScene == "Main", 20);
         Assert.True(SamuraiKit.Said("Samurai_2_Final_Score") && SamuraiKit.Said("Numbers_0") && SamuraiKit.Said("Points"));
@@ -96,7 +96,7 @@ public class SamuraiDojoTests
         SD_GameManager game = SamuraiKit.Open<SD_GameManager>("SamuraiDojo", SettingsManager.GameState.CONTINUE, 1, save => {
             save.SD_Level = 4;
             save.SD_CurrentScore = 100;
-            save.hasContinue[4] = true;
+            save.hasContinue[(int)SaveLoadManager.Games.SAMURAI_DOJO] = true;
         });
         SamuraiKit.RunUntil(() => game.state == ST_State.StartChallenge);
         TestKit.Type("hold 640 360 1.2");
@@ -108,7 +108,7 @@ public class SamuraiDojoTests
 
         Assert.True(SamuraiKit.Said("Samurai_2_Final_Win") && SamuraiKit.Said("Samurai_2_Final_Score"));
         Assert.True(SaveLoadManager.LoadScore(SaveLoadManager.Games.SAMURAI_DOJO).gameScores[0] >= 100 + 31 * 5);
-        Assert.False(SaveLoadManager._instance.hasContinue[4]);
+        Assert.False(SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.SAMURAI_DOJO]);
         SamuraiKit.RunUntil(() => Engine.CurrentScene == "Main", 20);
         TestKit.NoExceptions();
     }

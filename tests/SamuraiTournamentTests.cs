@@ -27,7 +27,7 @@ public class SamuraiTournamentTests
         SamuraiKit.RunUntil(() => SamuraiKit.Said("Your_Opponent_Gets_Point"));
         Assert.Equal("1", game.playerUL.text);
         Assert.True(SaveLoadManager._instance.ST_TotalTime < 1f);
-        Assert.True(SaveLoadManager._instance.hasContinue[3]);
+        Assert.True(SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.SAMURAI_TOURNAMENT]);
 
         TestKit.Type("key Escape", "wait 3");
         Assert.Equal("Main", Engine.CurrentScene);
@@ -43,7 +43,7 @@ public class SamuraiTournamentTests
             save.ST_MyScore = 1;
             save.ST_OpponentScore = 2;
             save.ST_CurrentScore = 50;
-            save.hasContinue[3] = true;
+            save.hasContinue[(int)SaveLoadManager.Games.SAMURAI_TOURNAMENT] = true;
         });
         SamuraiKit.RunUntil(() => game.state == ST_State.DuelTimeEarly);
         Assert.Equal("2", game.playerUL.text);
@@ -54,7 +54,7 @@ public class SamuraiTournamentTests
 
         Assert.True(SamuraiKit.Said("Lost_Tournament"));
         Assert.Equal(50, SaveLoadManager.LoadScore(SaveLoadManager.Games.SAMURAI_TOURNAMENT).gameScores[0]);
-        Assert.False(SaveLoadManager._instance.hasContinue[3]);
+        Assert.False(SaveLoadManager._instance.hasContinue[(int)SaveLoadManager.Games.SAMURAI_TOURNAMENT]);
         SamuraiKit.RunUntil(() => Engine.CurrentScene == "Main", 20);
         TestKit.NoExceptions();
     }
@@ -65,7 +65,7 @@ public class SamuraiTournamentTests
         ST_GameManager game = SamuraiKit.Open<ST_GameManager>("SamuraiTournament", SettingsManager.GameState.CONTINUE, 1, save => {
             save.ST_Level = 1;
             save.ST_Round = 0;
-            save.hasContinue[3] = true;
+            save.hasContinue[(int)SaveLoadManager.Games.SAMURAI_TOURNAMENT] = true;
         });
         SamuraiKit.RunUntil(() => SamuraiKit.Said("Opponent_2") || SamuraiKit.Said("Opponent_3"));
         Assert.True(SamuraiKit.Said("Opponent_2"));
@@ -81,7 +81,7 @@ public class SamuraiTournamentTests
             save.ST_Round = 4;
             save.ST_MyScore = 2;
             save.ST_OpponentScore = 1;
-            save.hasContinue[3] = true;
+            save.hasContinue[(int)SaveLoadManager.Games.SAMURAI_TOURNAMENT] = true;
         });
         SamuraiKit.RunUntil(() => game.state == ST_State.DuelTime);
         TestKit.Type("click 640 360");

@@ -44,8 +44,8 @@ public class SavingTests
 
         TestKit.ToMain(data);
         save = SaveLoadManager._instance;
-        Assert.True(save.hasContinue[6] && save.skippable[6] && VisibleBonusManager.VisibleBonusFlag[6]);
-        Assert.False(save.hasContinue[5] || save.skippable[5] || save.visibleBonusFlag[5]);
+        Assert.True(save.hasContinue[(int)SaveLoadManager.Games.MEMORY] && save.skippable[(int)SaveLoadManager.Games.MEMORY] && VisibleBonusManager.VisibleBonusFlag[(int)SaveLoadManager.Games.MEMORY]);
+        Assert.False(save.hasContinue[(int)SaveLoadManager.Games.LABYRINTH] || save.skippable[(int)SaveLoadManager.Games.LABYRINTH] || save.visibleBonusFlag[(int)SaveLoadManager.Games.LABYRINTH]);
         Assert.Equal((2, 7, 41.5f, 900), (save.Memory_level, save.Memory_numTries, save.Memory_totalTime, save.Memory_totalScore));
         HighScore memory = SaveLoadManager.LoadScore(SaveLoadManager.Games.MEMORY);
         Assert.Equal((1234L, 80.25f), (memory.gameScores[0], memory.timers[0]));
